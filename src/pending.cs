@@ -1,0 +1,133 @@
+using System;
+namespace Dbasic {
+// Temporary: the registered subs whose issues are not done yet. Each only throws; each issue moves
+// its subs out of here, written for real, and the file goes when it is empty.
+public partial class b4p {
+	private string __main_ang(string a) { throw new NotImplementedException("__main_ang"); }
+	private string __main_atnq(string a, string b) { throw new NotImplementedException("__main_atnq"); }
+	private string __main_azimuth(string a, string b) { throw new NotImplementedException("__main_azimuth"); }
+	private string __main_azimuth2equatorial(string a, string b, string c) { throw new NotImplementedException("__main_azimuth2equatorial"); }
+	private string __main_buttabort_click() { throw new NotImplementedException("__main_buttabort_click"); }
+	private string __main_buttabortslew_click() { throw new NotImplementedException("__main_buttabortslew_click"); }
+	private string __main_buttgmbin_click() { throw new NotImplementedException("__main_buttgmbin_click"); }
+	private string __main_buttgmcas_click() { throw new NotImplementedException("__main_buttgmcas_click"); }
+	private string __main_buttgmedge_click() { throw new NotImplementedException("__main_buttgmedge_click"); }
+	private string __main_buttgmnew_click() { throw new NotImplementedException("__main_buttgmnew_click"); }
+	private string __main_buttgmnow_click() { throw new NotImplementedException("__main_buttgmnow_click"); }
+	private string __main_buttgmorbit_click() { throw new NotImplementedException("__main_buttgmorbit_click"); }
+	private string __main_buttgmref_click() { throw new NotImplementedException("__main_buttgmref_click"); }
+	private string __main_buttgmtilt_click() { throw new NotImplementedException("__main_buttgmtilt_click"); }
+	private string __main_buttgoto_click() { throw new NotImplementedException("__main_buttgoto_click"); }
+	private string __main_buttlocation_click() { throw new NotImplementedException("__main_buttlocation_click"); }
+	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
+	private string __main_buttobjinfo_click() { throw new NotImplementedException("__main_buttobjinfo_click"); }
+	private string __main_buttobjsort_click() { throw new NotImplementedException("__main_buttobjsort_click"); }
+	private string __main_buttpoleqt_click() { throw new NotImplementedException("__main_buttpoleqt_click"); }
+	private string __main_buttpolflip_click() { throw new NotImplementedException("__main_buttpolflip_click"); }
+	private string __main_buttpolhor_click() { throw new NotImplementedException("__main_buttpolhor_click"); }
+	private string __main_buttpollabel_click() { throw new NotImplementedException("__main_buttpollabel_click"); }
+	private string __main_buttreadeqt_click() { throw new NotImplementedException("__main_buttreadeqt_click"); }
+	private string __main_buttreadgeo_click() { throw new NotImplementedException("__main_buttreadgeo_click"); }
+	private string __main_buttreadhor_click() { throw new NotImplementedException("__main_buttreadhor_click"); }
+	private string __main_buttreadsid_click() { throw new NotImplementedException("__main_buttreadsid_click"); }
+	private string __main_buttreadtime_click() { throw new NotImplementedException("__main_buttreadtime_click"); }
+	private string __main_buttsearchgpsport_click() { throw new NotImplementedException("__main_buttsearchgpsport_click"); }
+	private string __main_buttslew_click() { throw new NotImplementedException("__main_buttslew_click"); }
+	private string __main_buttspiral_click() { throw new NotImplementedException("__main_buttspiral_click"); }
+	private string __main_buttspiralstop_click() { throw new NotImplementedException("__main_buttspiralstop_click"); }
+	private string __main_checkaltitude(string a, string b) { throw new NotImplementedException("__main_checkaltitude"); }
+	private string __main_cmbgpsport_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsport_selectionchanged"); }
+	private string __main_cmbgpsrate_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsrate_selectionchanged"); }
+	private string __main_cmbobjconst_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjconst_selectionchanged"); }
+	private string __main_cmbobjgroup_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjgroup_selectionchanged"); }
+	private string __main_computeasteroids() { throw new NotImplementedException("__main_computeasteroids"); }
+	private string __main_computecomets() { throw new NotImplementedException("__main_computecomets"); }
+	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
+	private string __main_createkml(string a, string b, string c) { throw new NotImplementedException("__main_createkml"); }
+	private string __main_degreede(string a) { throw new NotImplementedException("__main_degreede"); }
+	private string __main_degreera(string a) { throw new NotImplementedException("__main_degreera"); }
+	private string __main_degreetime(string a) { throw new NotImplementedException("__main_degreetime"); }
+	private string __main_ecliptic2equator(string a, string b) { throw new NotImplementedException("__main_ecliptic2equator"); }
+	private string __main_fillobjgroupcombo() { throw new NotImplementedException("__main_fillobjgroupcombo"); }
+	private string __main_frmgalilean_close() { throw new NotImplementedException("__main_frmgalilean_close"); }
+	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
+	private string __main_frmgalilean_mousedown(string a, string b) { throw new NotImplementedException("__main_frmgalilean_mousedown"); }
+	private string __main_frmlocation_close() { throw new NotImplementedException("__main_frmlocation_close"); }
+	private string __main_frmlocation_show() { throw new NotImplementedException("__main_frmlocation_show"); }
+	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
+	private string __main_frmpolar_mousedown(string a, string b) { throw new NotImplementedException("__main_frmpolar_mousedown"); }
+	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
+	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
+	private string __main_gps2date(string a) { throw new NotImplementedException("__main_gps2date"); }
+	private string __main_gps2degrees(string a) { throw new NotImplementedException("__main_gps2degrees"); }
+	private string __main_gps2time(string a) { throw new NotImplementedException("__main_gps2time"); }
+	private string __main_gps_gpsdecoded() { throw new NotImplementedException("__main_gps_gpsdecoded"); }
+	private string __main_gpson() { throw new NotImplementedException("__main_gpson"); }
+	private string __main_hk_hardkeypressed() { throw new NotImplementedException("__main_hk_hardkeypressed"); }
+	private string __main_hours2hhmm(string a) { throw new NotImplementedException("__main_hours2hhmm"); }
+	private string __main_hrs(string a) { throw new NotImplementedException("__main_hrs"); }
+	private string __main_imgbuttdown_buttondown() { throw new NotImplementedException("__main_imgbuttdown_buttondown"); }
+	private string __main_imgbuttdown_buttonup() { throw new NotImplementedException("__main_imgbuttdown_buttonup"); }
+	private string __main_imgbuttleft_buttondown() { throw new NotImplementedException("__main_imgbuttleft_buttondown"); }
+	private string __main_imgbuttleft_buttonup() { throw new NotImplementedException("__main_imgbuttleft_buttonup"); }
+	private string __main_imgbuttright_buttondown() { throw new NotImplementedException("__main_imgbuttright_buttondown"); }
+	private string __main_imgbuttright_buttonup() { throw new NotImplementedException("__main_imgbuttright_buttonup"); }
+	private string __main_imgbuttstop_click() { throw new NotImplementedException("__main_imgbuttstop_click"); }
+	private string __main_imgbuttup_buttondown() { throw new NotImplementedException("__main_imgbuttup_buttondown"); }
+	private string __main_imgbuttup_buttonup() { throw new NotImplementedException("__main_imgbuttup_buttonup"); }
+	private string __main_imggmdata_click() { throw new NotImplementedException("__main_imggmdata_click"); }
+	private string __main_jddatetime(string a) { throw new NotImplementedException("__main_jddatetime"); }
+	private string __main_juliandate() { throw new NotImplementedException("__main_juliandate"); }
+	private string __main_jupiterposition() { throw new NotImplementedException("__main_jupiterposition"); }
+	private string __main_keplerorbitcomet(string a, string b) { throw new NotImplementedException("__main_keplerorbitcomet"); }
+	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
+	private string __main_loadconstellations() { throw new NotImplementedException("__main_loadconstellations"); }
+	private string __main_locbuttadd_click() { throw new NotImplementedException("__main_locbuttadd_click"); }
+	private string __main_locbuttdelete_click() { throw new NotImplementedException("__main_locbuttdelete_click"); }
+	private string __main_locbuttkml_click() { throw new NotImplementedException("__main_locbuttkml_click"); }
+	private string __main_locbuttnext_click() { throw new NotImplementedException("__main_locbuttnext_click"); }
+	private string __main_locbuttprev_click() { throw new NotImplementedException("__main_locbuttprev_click"); }
+	private string __main_locbuttscope_click() { throw new NotImplementedException("__main_locbuttscope_click"); }
+	private string __main_magnitudes(string a) { throw new NotImplementedException("__main_magnitudes"); }
+	private string __main_marsposition() { throw new NotImplementedException("__main_marsposition"); }
+	private string __main_mercuryposition() { throw new NotImplementedException("__main_mercuryposition"); }
+	private string __main_mnubacklight_click() { throw new NotImplementedException("__main_mnubacklight_click"); }
+	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
+	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
+	private string __main_mnumoon_click() { throw new NotImplementedException("__main_mnumoon_click"); }
+	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
+	private string __main_mnupolar_click() { throw new NotImplementedException("__main_mnupolar_click"); }
+	private string __main_mnupolchart_click() { throw new NotImplementedException("__main_mnupolchart_click"); }
+	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
+	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
+	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
+	private string __main_mnusystest_click() { throw new NotImplementedException("__main_mnusystest_click"); }
+	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
+	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
+	private string __main_moonposition() { throw new NotImplementedException("__main_moonposition"); }
+	private string __main_neptuneposition() { throw new NotImplementedException("__main_neptuneposition"); }
+	private string __main_nextgrstransit(string a) { throw new NotImplementedException("__main_nextgrstransit"); }
+	private string __main_pai(string a) { throw new NotImplementedException("__main_pai"); }
+	private string __main_parallacticangle(string a, string b) { throw new NotImplementedException("__main_parallacticangle"); }
+	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
+	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
+	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
+	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
+	private string __main_radian2time(string a) { throw new NotImplementedException("__main_radian2time"); }
+	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
+	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
+	private string __main_saturnposition() { throw new NotImplementedException("__main_saturnposition"); }
+	private string __main_scangps() { throw new NotImplementedException("__main_scangps"); }
+	private string __main_showlocation() { throw new NotImplementedException("__main_showlocation"); }
+	private string __main_showpolarlabels() { throw new NotImplementedException("__main_showpolarlabels"); }
+	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
+	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
+	private string __main_sunposition() { throw new NotImplementedException("__main_sunposition"); }
+	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }
+	private string __main_timer1_tick() { throw new NotImplementedException("__main_timer1_tick"); }
+	private string __main_timerreg_tick() { throw new NotImplementedException("__main_timerreg_tick"); }
+	private string __main_updateobjects() { throw new NotImplementedException("__main_updateobjects"); }
+	private string __main_uranusposition() { throw new NotImplementedException("__main_uranusposition"); }
+	private string __main_venusposition() { throw new NotImplementedException("__main_venusposition"); }
+}
+}
