@@ -3,10 +3,6 @@ namespace Dbasic {
 // Temporary: the registered subs whose issues are not done yet. Each only throws; each issue moves
 // its subs out of here, written for real, and the file goes when it is empty.
 public partial class b4p {
-	private string __main_ang(string a) { throw new NotImplementedException("__main_ang"); }
-	private string __main_atnq(string a, string b) { throw new NotImplementedException("__main_atnq"); }
-	private string __main_azimuth(string a, string b) { throw new NotImplementedException("__main_azimuth"); }
-	private string __main_azimuth2equatorial(string a, string b, string c) { throw new NotImplementedException("__main_azimuth2equatorial"); }
 	private string __main_buttabort_click() { throw new NotImplementedException("__main_buttabort_click"); }
 	private string __main_buttabortslew_click() { throw new NotImplementedException("__main_buttabortslew_click"); }
 	private string __main_buttgmbin_click() { throw new NotImplementedException("__main_buttgmbin_click"); }
@@ -35,7 +31,6 @@ public partial class b4p {
 	private string __main_buttslew_click() { throw new NotImplementedException("__main_buttslew_click"); }
 	private string __main_buttspiral_click() { throw new NotImplementedException("__main_buttspiral_click"); }
 	private string __main_buttspiralstop_click() { throw new NotImplementedException("__main_buttspiralstop_click"); }
-	private string __main_checkaltitude(string a, string b) { throw new NotImplementedException("__main_checkaltitude"); }
 	private string __main_cmbgpsport_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsport_selectionchanged"); }
 	private string __main_cmbgpsrate_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsrate_selectionchanged"); }
 	private string __main_cmbobjconst_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjconst_selectionchanged"); }
@@ -44,10 +39,6 @@ public partial class b4p {
 	private string __main_computecomets() { throw new NotImplementedException("__main_computecomets"); }
 	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
 	private string __main_createkml(string a, string b, string c) { throw new NotImplementedException("__main_createkml"); }
-	private string __main_degreede(string a) { throw new NotImplementedException("__main_degreede"); }
-	private string __main_degreera(string a) { throw new NotImplementedException("__main_degreera"); }
-	private string __main_degreetime(string a) { throw new NotImplementedException("__main_degreetime"); }
-	private string __main_ecliptic2equator(string a, string b) { throw new NotImplementedException("__main_ecliptic2equator"); }
 	private string __main_fillobjgroupcombo() { throw new NotImplementedException("__main_fillobjgroupcombo"); }
 	private string __main_frmgalilean_close() { throw new NotImplementedException("__main_frmgalilean_close"); }
 	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
@@ -59,13 +50,10 @@ public partial class b4p {
 	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
 	private string __main_gps2date(string a) { throw new NotImplementedException("__main_gps2date"); }
-	private string __main_gps2degrees(string a) { throw new NotImplementedException("__main_gps2degrees"); }
 	private string __main_gps2time(string a) { throw new NotImplementedException("__main_gps2time"); }
 	private string __main_gps_gpsdecoded() { throw new NotImplementedException("__main_gps_gpsdecoded"); }
 	private string __main_gpson() { throw new NotImplementedException("__main_gpson"); }
 	private string __main_hk_hardkeypressed() { throw new NotImplementedException("__main_hk_hardkeypressed"); }
-	private string __main_hours2hhmm(string a) { throw new NotImplementedException("__main_hours2hhmm"); }
-	private string __main_hrs(string a) { throw new NotImplementedException("__main_hrs"); }
 	private string __main_imgbuttdown_buttondown() { throw new NotImplementedException("__main_imgbuttdown_buttondown"); }
 	private string __main_imgbuttdown_buttonup() { throw new NotImplementedException("__main_imgbuttdown_buttonup"); }
 	private string __main_imgbuttleft_buttondown() { throw new NotImplementedException("__main_imgbuttleft_buttondown"); }
@@ -76,8 +64,6 @@ public partial class b4p {
 	private string __main_imgbuttup_buttondown() { throw new NotImplementedException("__main_imgbuttup_buttondown"); }
 	private string __main_imgbuttup_buttonup() { throw new NotImplementedException("__main_imgbuttup_buttonup"); }
 	private string __main_imggmdata_click() { throw new NotImplementedException("__main_imggmdata_click"); }
-	private string __main_jddatetime(string a) { throw new NotImplementedException("__main_jddatetime"); }
-	private string __main_juliandate() { throw new NotImplementedException("__main_juliandate"); }
 	private string __main_jupiterposition() { throw new NotImplementedException("__main_jupiterposition"); }
 	private string __main_keplerorbitcomet(string a, string b) { throw new NotImplementedException("__main_keplerorbitcomet"); }
 	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
@@ -101,19 +87,15 @@ public partial class b4p {
 	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
 	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
-	private string __main_mnusystest_click() { throw new NotImplementedException("__main_mnusystest_click"); }
 	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
 	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
 	private string __main_moonposition() { throw new NotImplementedException("__main_moonposition"); }
 	private string __main_neptuneposition() { throw new NotImplementedException("__main_neptuneposition"); }
 	private string __main_nextgrstransit(string a) { throw new NotImplementedException("__main_nextgrstransit"); }
-	private string __main_pai(string a) { throw new NotImplementedException("__main_pai"); }
-	private string __main_parallacticangle(string a, string b) { throw new NotImplementedException("__main_parallacticangle"); }
 	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
 	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
 	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
 	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
-	private string __main_radian2time(string a) { throw new NotImplementedException("__main_radian2time"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
 	private string __main_saturnposition() { throw new NotImplementedException("__main_saturnposition"); }
