@@ -23,7 +23,7 @@ public partial class b4p {
 			double t=(jd-2451545d)/36525d;
 			double gmst=280.46061837d+360.98564736629d*(jd-2451545d)+0.000387933d*t*t-t*t*t/38710000d;
 			var__main_jd=jd.ToString(cul);
-			var__main_sl=(__main_ang2((gmst+double.Parse(var__main_gl,cul))*Math.PI/180d)*180d/Math.PI).ToString(cul);
+			var__main_sl=(((gmst+double.Parse(var__main_gl,cul))%360d+360d)%360d).ToString(cul);
 			return var__main_jd;
 		}
 		catch (Exception ex) {

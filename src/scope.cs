@@ -106,6 +106,7 @@ public partial class b4p {
 				((int)(System.Windows.Forms.MessageBox.Show("The scope is not connected.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 				return "";
 			}
+			// Drops what came before the command.
 			string stale=__main_serial2.InputString;
 			__main_serial2.Output(cmd);
 			int length=int.Parse(replylength,cul);
