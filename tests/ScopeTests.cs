@@ -54,6 +54,8 @@ public class ScopeTests {
 				Assert.Equal("6/8 SE", p.var__main_m_scope);
 				Assert.Equal("4.21", p.var__main_m_ver);
 				Assert.Contains("ScopePort=5", File.ReadAllText("PNSC.ini"));
+				App.Click(p, "mnuabout");
+				Assert.Contains("Scope: 6/8 SE\r\nHC Version: 4.21", p.__main_lababout.Text);
 				App.Sub(p, "buttopenscope_click");
 				Assert.False(p.__main_serial2.PortOpen);
 			});
