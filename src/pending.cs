@@ -14,7 +14,6 @@ public partial class b4p {
 	private string __main_buttgmref_click() { throw new NotImplementedException("__main_buttgmref_click"); }
 	private string __main_buttgmtilt_click() { throw new NotImplementedException("__main_buttgmtilt_click"); }
 	private string __main_buttgoto_click() { throw new NotImplementedException("__main_buttgoto_click"); }
-	private string __main_buttlocation_click() { throw new NotImplementedException("__main_buttlocation_click"); }
 	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
 	private string __main_buttobjinfo_click() { throw new NotImplementedException("__main_buttobjinfo_click"); }
 	private string __main_buttobjsort_click() { throw new NotImplementedException("__main_buttobjsort_click"); }
@@ -27,32 +26,22 @@ public partial class b4p {
 	private string __main_buttreadhor_click() { throw new NotImplementedException("__main_buttreadhor_click"); }
 	private string __main_buttreadsid_click() { throw new NotImplementedException("__main_buttreadsid_click"); }
 	private string __main_buttreadtime_click() { throw new NotImplementedException("__main_buttreadtime_click"); }
-	private string __main_buttsearchgpsport_click() { throw new NotImplementedException("__main_buttsearchgpsport_click"); }
 	private string __main_buttslew_click() { throw new NotImplementedException("__main_buttslew_click"); }
 	private string __main_buttspiral_click() { throw new NotImplementedException("__main_buttspiral_click"); }
 	private string __main_buttspiralstop_click() { throw new NotImplementedException("__main_buttspiralstop_click"); }
-	private string __main_cmbgpsport_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsport_selectionchanged"); }
-	private string __main_cmbgpsrate_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsrate_selectionchanged"); }
 	private string __main_cmbobjconst_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjconst_selectionchanged"); }
 	private string __main_cmbobjgroup_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjgroup_selectionchanged"); }
 	private string __main_computeasteroids() { throw new NotImplementedException("__main_computeasteroids"); }
 	private string __main_computecomets() { throw new NotImplementedException("__main_computecomets"); }
 	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
-	private string __main_createkml(string a, string b, string c) { throw new NotImplementedException("__main_createkml"); }
 	private string __main_fillobjgroupcombo() { throw new NotImplementedException("__main_fillobjgroupcombo"); }
 	private string __main_frmgalilean_close() { throw new NotImplementedException("__main_frmgalilean_close"); }
 	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
 	private string __main_frmgalilean_mousedown(string a, string b) { throw new NotImplementedException("__main_frmgalilean_mousedown"); }
-	private string __main_frmlocation_close() { throw new NotImplementedException("__main_frmlocation_close"); }
-	private string __main_frmlocation_show() { throw new NotImplementedException("__main_frmlocation_show"); }
 	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
 	private string __main_frmpolar_mousedown(string a, string b) { throw new NotImplementedException("__main_frmpolar_mousedown"); }
 	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
-	private string __main_gps2date(string a) { throw new NotImplementedException("__main_gps2date"); }
-	private string __main_gps2time(string a) { throw new NotImplementedException("__main_gps2time"); }
-	private string __main_gps_gpsdecoded() { throw new NotImplementedException("__main_gps_gpsdecoded"); }
-	private string __main_gpson() { throw new NotImplementedException("__main_gpson"); }
 	private string __main_hk_hardkeypressed() { throw new NotImplementedException("__main_hk_hardkeypressed"); }
 	private string __main_imgbuttdown_buttondown() { throw new NotImplementedException("__main_imgbuttdown_buttondown"); }
 	private string __main_imgbuttdown_buttonup() { throw new NotImplementedException("__main_imgbuttdown_buttonup"); }
@@ -68,12 +57,6 @@ public partial class b4p {
 	private string __main_keplerorbitcomet(string a, string b) { throw new NotImplementedException("__main_keplerorbitcomet"); }
 	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
 	private string __main_loadconstellations() { throw new NotImplementedException("__main_loadconstellations"); }
-	private string __main_locbuttadd_click() { throw new NotImplementedException("__main_locbuttadd_click"); }
-	private string __main_locbuttdelete_click() { throw new NotImplementedException("__main_locbuttdelete_click"); }
-	private string __main_locbuttkml_click() { throw new NotImplementedException("__main_locbuttkml_click"); }
-	private string __main_locbuttnext_click() { throw new NotImplementedException("__main_locbuttnext_click"); }
-	private string __main_locbuttprev_click() { throw new NotImplementedException("__main_locbuttprev_click"); }
-	private string __main_locbuttscope_click() { throw new NotImplementedException("__main_locbuttscope_click"); }
 	private string __main_magnitudes(string a) { throw new NotImplementedException("__main_magnitudes"); }
 	private string __main_marsposition() { throw new NotImplementedException("__main_marsposition"); }
 	private string __main_mercuryposition() { throw new NotImplementedException("__main_mercuryposition"); }
@@ -99,14 +82,11 @@ public partial class b4p {
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
 	private string __main_saturnposition() { throw new NotImplementedException("__main_saturnposition"); }
-	private string __main_scangps() { throw new NotImplementedException("__main_scangps"); }
-	private string __main_showlocation() { throw new NotImplementedException("__main_showlocation"); }
 	private string __main_showpolarlabels() { throw new NotImplementedException("__main_showpolarlabels"); }
 	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
 	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
 	private string __main_sunposition() { throw new NotImplementedException("__main_sunposition"); }
 	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }
-	private string __main_timer1_tick() { throw new NotImplementedException("__main_timer1_tick"); }
 	private string __main_timerreg_tick() { throw new NotImplementedException("__main_timerreg_tick"); }
 	private string __main_updateobjects() { throw new NotImplementedException("__main_updateobjects"); }
 	private string __main_uranusposition() { throw new NotImplementedException("__main_uranusposition"); }

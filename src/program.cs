@@ -12,6 +12,7 @@ public partial class b4p {
 			// The library objects.
 			__main_serial1=new Serial();
 			__main_serial2=new Serial();
+			__main_gps=new Gps(this);
 			__main_dz=new Hardware();
 			__main_ni=new NotifyIconObject(this);
 			__main_fillnexstararrays();
@@ -23,24 +24,15 @@ public partial class b4p {
 			if(File.Exists("sites.csv")){
 				__main_tblloc.LoadCSV("sites.csv",',',false);
 			}
-			// The saved site becomes the active one: east longitude and north latitude positive.
+			// The saved site becomes the active one.
 			var__main_currow="-1";
-			var__main_gl="0";
-			var__main_gb="0";
-			var__main_zt="0";
-			var__main_sv="0";
 			int row=int.Parse(var__main_site,cul);
 			if(row>=0 && row<__main_tblloc.dataTable.DefaultView.Count){
 				var__main_currow=row.ToString(cul);
-				double lat=double.Parse((string)__main_tblloc.GetCell("Column2",row,true),cul)+double.Parse((string)__main_tblloc.GetCell("Column3",row,true),cul)/60d+double.Parse((string)__main_tblloc.GetCell("Column4",row,true),cul)/3600d;
-				double lon=double.Parse((string)__main_tblloc.GetCell("Column6",row,true),cul)+double.Parse((string)__main_tblloc.GetCell("Column7",row,true),cul)/60d+double.Parse((string)__main_tblloc.GetCell("Column8",row,true),cul)/3600d;
-				double zone=double.Parse((string)__main_tblloc.GetCell("Column10",row,true),cul)+double.Parse((string)__main_tblloc.GetCell("Column11",row,true),cul)/100d;
-				bool west=(string)__main_tblloc.GetCell("Column9",row,true)=="1";
-				var__main_gb=(((string)__main_tblloc.GetCell("Column5",row,true)=="1") ? -lat : lat).ToString(cul);
-				var__main_gl=(west ? -lon : lon).ToString(cul);
-				var__main_zt=(west ? -zone : zone).ToString(cul);
-				var__main_sv=(string)__main_tblloc.GetCell("Column12",row,true);
+				__main_showlocation();
+				__main_setsite();
 			}
+			__main_gpson();
 			__main_frmnexstar.Show();
 			__main_displayhc("PNSC ready"+((var__main_currow=="-1") ? "" : "\r\nSite: "+(string)__main_tblloc.GetCell("Column1",row,true)));
 			return "";
@@ -64,6 +56,8 @@ public partial class b4p {
 			var__main_site=(string)ini["Site"] ?? "0";
 			var__main_scopeport=(string)ini["ScopePort"] ?? "1";
 			var__main_trackmode=(string)ini["TrackMode"] ?? "1";
+			var__main_gpsport=(string)ini["GpsPort"] ?? "1";
+			var__main_gpsrate=(string)ini["GpsRate"] ?? "4800";
 			__main_cmbscopeport.SelectedIndex=int.Parse(var__main_scopeport,cul)-1;
 			__main_cmbtrackmode.SelectedIndex=int.Parse(var__main_trackmode,cul);
 			return "";
@@ -76,7 +70,7 @@ public partial class b4p {
 
 	private string __main_saveinifile() {
 		try {
-			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n");
+			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"GpsPort="+var__main_gpsport+"\r\n"+"GpsRate="+var__main_gpsrate+"\r\n");
 			return "";
 		}
 		catch (Exception ex) {
