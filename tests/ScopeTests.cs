@@ -6,15 +6,15 @@ using System.Net.Sockets;
 using System.Threading;
 using Xunit;
 
-// The hand-control stand-in stubs/nexstar.py on a free port of 127.0.0.1.
+// A stand-in of stubs/ (the hand control nexstar.py unless named) on a free port of 127.0.0.1.
 class HandControl : IDisposable {
 	public readonly int Port;
 	readonly Process process;
 
-	public HandControl(int port = 0) {
+	public HandControl(int port = 0, string stub = "nexstar.py", string args = "") {
 		Port = port == 0 ? FreePort() : port;
-		string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../stubs/nexstar.py"));
-		process = Process.Start(new ProcessStartInfo("python3", script + " " + Port) { UseShellExecute = false });
+		string script = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../stubs/" + stub));
+		process = Process.Start(new ProcessStartInfo("python3", script + " " + Port + " " + args) { UseShellExecute = false });
 		for (int i = 0; i < 100; i++) {
 			try { new TcpClient("127.0.0.1", Port).Close(); return; } catch (SocketException) { Thread.Sleep(50); }
 		}
