@@ -64,8 +64,6 @@ public partial class b4p {
 	private string __main_imgbuttup_buttondown() { throw new NotImplementedException("__main_imgbuttup_buttondown"); }
 	private string __main_imgbuttup_buttonup() { throw new NotImplementedException("__main_imgbuttup_buttonup"); }
 	private string __main_imggmdata_click() { throw new NotImplementedException("__main_imggmdata_click"); }
-	private string __main_jupiterposition() { throw new NotImplementedException("__main_jupiterposition"); }
-	private string __main_keplerorbitcomet(string a, string b) { throw new NotImplementedException("__main_keplerorbitcomet"); }
 	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
 	private string __main_loadconstellations() { throw new NotImplementedException("__main_loadconstellations"); }
 	private string __main_locbuttadd_click() { throw new NotImplementedException("__main_locbuttadd_click"); }
@@ -74,9 +72,6 @@ public partial class b4p {
 	private string __main_locbuttnext_click() { throw new NotImplementedException("__main_locbuttnext_click"); }
 	private string __main_locbuttprev_click() { throw new NotImplementedException("__main_locbuttprev_click"); }
 	private string __main_locbuttscope_click() { throw new NotImplementedException("__main_locbuttscope_click"); }
-	private string __main_magnitudes(string a) { throw new NotImplementedException("__main_magnitudes"); }
-	private string __main_marsposition() { throw new NotImplementedException("__main_marsposition"); }
-	private string __main_mercuryposition() { throw new NotImplementedException("__main_mercuryposition"); }
 	private string __main_mnubacklight_click() { throw new NotImplementedException("__main_mnubacklight_click"); }
 	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
 	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
@@ -89,8 +84,6 @@ public partial class b4p {
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
 	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
 	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
-	private string __main_moonposition() { throw new NotImplementedException("__main_moonposition"); }
-	private string __main_neptuneposition() { throw new NotImplementedException("__main_neptuneposition"); }
 	private string __main_nextgrstransit(string a) { throw new NotImplementedException("__main_nextgrstransit"); }
 	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
 	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
@@ -98,18 +91,14 @@ public partial class b4p {
 	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
-	private string __main_saturnposition() { throw new NotImplementedException("__main_saturnposition"); }
 	private string __main_scangps() { throw new NotImplementedException("__main_scangps"); }
 	private string __main_showlocation() { throw new NotImplementedException("__main_showlocation"); }
 	private string __main_showpolarlabels() { throw new NotImplementedException("__main_showpolarlabels"); }
 	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
 	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
-	private string __main_sunposition() { throw new NotImplementedException("__main_sunposition"); }
 	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }
 	private string __main_timer1_tick() { throw new NotImplementedException("__main_timer1_tick"); }
 	private string __main_timerreg_tick() { throw new NotImplementedException("__main_timerreg_tick"); }
 	private string __main_updateobjects() { throw new NotImplementedException("__main_updateobjects"); }
-	private string __main_uranusposition() { throw new NotImplementedException("__main_uranusposition"); }
-	private string __main_venusposition() { throw new NotImplementedException("__main_venusposition"); }
 }
 }
