@@ -230,6 +230,66 @@ public partial class b4p {
 		}
 	}
 
+
+	// The Moon's elongation from the Sun in longitude at jd, radians 0..2pi: 0 new, pi full.
+	private double __main_moonelong(double jd) {
+		double[] e=__main_planetxyz(2,jd);
+		return __main_ang2(__main_moonecl(jd)[0]-Math.Atan2(-e[1],-e[0])-precession*Math.PI/180*(jd-2451545)/36525);
+	}
+
+	// The first Julian date after (dir 1) or before (dir -1) jd when the elongation is target (radians),
+	// from the mean rate at which the Moon gains on the Sun, then corrected.
+	private double __main_moonphasejd(double jd, double target, int dir) {
+		const double rate=12.1907*Math.PI/180;
+		double t=jd+dir*__main_ang2(dir*(target-__main_moonelong(jd)))/rate;
+		for(int n=0;n<8;n++) t+=(__main_ang2(target-__main_moonelong(t)+Math.PI)-Math.PI)/rate;
+		return t;
+	}
+
+	private string __main_mnumoon_click() {
+		try {
+			__main_juliandate();
+			__main_moonreport();
+			__main_frmmoon.Show();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_mnumoon_click");
+			return "";
+		}
+	}
+
+	// Fills frmmoon for the Julian date in jd and the local sidereal time in sl: phase, RA/Dec, Alt/Az,
+	// the next new and full moon, and the lit part drawn right of labmoon.
+	private void __main_moonreport() {
+		double jd=double.Parse(var__main_jd,cul), el=__main_moonelong(jd), r=Math.PI/180;
+		string[] names={"New Moon","Waxing Crescent","First Quarter","Waxing Gibbous","Full Moon","Waning Gibbous","Last Quarter","Waning Crescent"};
+		__main_moonposition();
+		// The cosine of the Moon's angle from the Sun; the phase angle is close to 180 degrees less.
+		double c=Math.Cos(__main_moonecl(jd)[1])*Math.Cos(el);
+		string ra=var__main_ra, dec=var__main_dec, az=__main_azimuth((double.Parse(var__main_sl,cul)*r-double.Parse(ra,cul)).ToString(cul),dec);
+		// Seen from the site rather than the Earth's centre the Moon stands up to a degree lower.
+		double alt=double.Parse(var__main_alt,cul);
+		alt-=Math.Asin(6378.14/double.Parse(var__main_dist,cul)*Math.Cos(alt));
+		__main_labmoon.Text=names[(int)(el/r/45+0.5)%8]+"\r\nIlluminated: "+Math.Round(50*(1-c)).ToString(cul)+"%\r\nAge: "+(jd-__main_moonphasejd(jd,0,-1)).ToString("0.0",cul)+" days\r\n\r\nRA: "+__main_degreera(ra)+"\r\nDec: "+__main_degreede(dec)+"\r\nAlt: "+__main_degreede(alt.ToString(cul))+"\r\nAz: "+__main_gps2degrees(az);
+		__main_labnewmoon.Text="Next New Moon:\r\n"+__main_jddatetime(__main_moonphasejd(jd,0,1).ToString(cul));
+		__main_labfullmoon.Text="Next Full Moon:\r\n"+__main_jddatetime(__main_moonphasejd(jd,Math.PI,1).ToString(cul));
+		// The bright limb faces the Sun: on the right while waxing, seen from the north; the terminator
+		// is half an ellipse.
+		Graphics g=__main_frmmoon.graphics;
+		float x=182, y=100, rr=45;
+		double side=((el<Math.PI) ? 1 : -1)*((double.Parse(var__main_gb,cul)<0) ? -1 : 1);
+		PointF[] lit=new PointF[42];
+		for(int n=0;n<=20;n++) {
+			double a=(n/20d-0.5)*Math.PI;
+			lit[n]=new PointF((float)(x+side*rr*Math.Cos(a)),(float)(y+rr*Math.Sin(a)));
+			lit[41-n]=new PointF((float)(x+side*rr*Math.Cos(a)*c),(float)(y+rr*Math.Sin(a)));
+		}
+		g.FillRectangle(new SolidBrush(__main_frmmoon.BackColor),125,30,115,140);
+		g.FillEllipse(new SolidBrush(Color.FromArgb(48,48,48)),x-rr,y-rr,2*rr,2*rr);
+		g.FillPolygon(new SolidBrush(Color.FromArgb(255,255,210)),lit);
+		__main_frmmoon.Refresh();
+	}
 	// Runs the position sub of planet i (its number from the Sun) for jd and returns its visual magnitude.
 	private string __main_magnitudes(string i) {
 		try {
