@@ -4,8 +4,8 @@ namespace Dbasic {
 // Job group E: the Sun, Moon, planets, comets and asteroids, and Moon Check. The position subs work for
 // the Julian date in jd and set ra, dec (geocentric, of date, radians), dist (from the Earth: AU, the
 // Moon km) and rsun (from the Sun, AU). Planets come from mean orbital elements solved with Kepler's
-// equation, the Moon from the main terms of its periodic series: an arcminute or two for the planets,
-// two or three for the Moon, within a few decades of 2000.
+// equation, the Moon from the main terms of its periodic series: one to three arcminutes for the
+// Sun, planets and Moon within a few decades of 2000 (the most for Mars near opposition).
 public partial class b4p {
 	internal string var__main_dist="", var__main_rsun="";
 
