@@ -138,7 +138,12 @@ public class CEnhancedImage : PictureBox {
 	public string MyImageMode {
 		set { SizeMode = value == "cStretchImage" ? PictureBoxSizeMode.StretchImage : value == "cCenterImage" ? PictureBoxSizeMode.CenterImage : PictureBoxSizeMode.Normal; }
 	}
-	public void AddEvents() { Click += (s, e) => Handlers.Raise(owner, name, "click"); }
+	// A tap on an image placed on a form reaches the form's mousedown too, in the form's coordinates
+	// (the polar chart's image covers its whole form).
+	public void AddEvents() {
+		Click += (s, e) => Handlers.Raise(owner, name, "click");
+		MouseDown += (s, e) => { CEnhancedForm f = Parent as CEnhancedForm; if (f != null) Handlers.Raise(owner, f.name, "mousedown", Handlers.Text(e.X + Left), Handlers.Text(e.Y + Top)); };
+	}
 }
 
 public class CEnhancedTimer : Timer {
