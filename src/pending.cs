@@ -18,10 +18,6 @@ public partial class b4p {
 	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
 	private string __main_buttobjinfo_click() { throw new NotImplementedException("__main_buttobjinfo_click"); }
 	private string __main_buttobjsort_click() { throw new NotImplementedException("__main_buttobjsort_click"); }
-	private string __main_buttpoleqt_click() { throw new NotImplementedException("__main_buttpoleqt_click"); }
-	private string __main_buttpolflip_click() { throw new NotImplementedException("__main_buttpolflip_click"); }
-	private string __main_buttpolhor_click() { throw new NotImplementedException("__main_buttpolhor_click"); }
-	private string __main_buttpollabel_click() { throw new NotImplementedException("__main_buttpollabel_click"); }
 	private string __main_buttreadeqt_click() { throw new NotImplementedException("__main_buttreadeqt_click"); }
 	private string __main_buttreadgeo_click() { throw new NotImplementedException("__main_buttreadgeo_click"); }
 	private string __main_buttreadhor_click() { throw new NotImplementedException("__main_buttreadhor_click"); }
@@ -46,7 +42,6 @@ public partial class b4p {
 	private string __main_frmlocation_close() { throw new NotImplementedException("__main_frmlocation_close"); }
 	private string __main_frmlocation_show() { throw new NotImplementedException("__main_frmlocation_show"); }
 	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
-	private string __main_frmpolar_mousedown(string a, string b) { throw new NotImplementedException("__main_frmpolar_mousedown"); }
 	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
 	private string __main_gps2date(string a) { throw new NotImplementedException("__main_gps2date"); }
@@ -82,8 +77,6 @@ public partial class b4p {
 	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
 	private string __main_mnumoon_click() { throw new NotImplementedException("__main_mnumoon_click"); }
 	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
-	private string __main_mnupolar_click() { throw new NotImplementedException("__main_mnupolar_click"); }
-	private string __main_mnupolchart_click() { throw new NotImplementedException("__main_mnupolchart_click"); }
 	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
 	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
@@ -95,13 +88,11 @@ public partial class b4p {
 	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
 	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
 	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
-	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
 	private string __main_saturnposition() { throw new NotImplementedException("__main_saturnposition"); }
 	private string __main_scangps() { throw new NotImplementedException("__main_scangps"); }
 	private string __main_showlocation() { throw new NotImplementedException("__main_showlocation"); }
-	private string __main_showpolarlabels() { throw new NotImplementedException("__main_showpolarlabels"); }
 	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
 	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
 	private string __main_sunposition() { throw new NotImplementedException("__main_sunposition"); }
