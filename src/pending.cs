@@ -17,10 +17,6 @@ public partial class b4p {
 	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
 	private string __main_buttobjinfo_click() { throw new NotImplementedException("__main_buttobjinfo_click"); }
 	private string __main_buttobjsort_click() { throw new NotImplementedException("__main_buttobjsort_click"); }
-	private string __main_buttpoleqt_click() { throw new NotImplementedException("__main_buttpoleqt_click"); }
-	private string __main_buttpolflip_click() { throw new NotImplementedException("__main_buttpolflip_click"); }
-	private string __main_buttpolhor_click() { throw new NotImplementedException("__main_buttpolhor_click"); }
-	private string __main_buttpollabel_click() { throw new NotImplementedException("__main_buttpollabel_click"); }
 	private string __main_buttreadeqt_click() { throw new NotImplementedException("__main_buttreadeqt_click"); }
 	private string __main_buttreadgeo_click() { throw new NotImplementedException("__main_buttreadgeo_click"); }
 	private string __main_buttreadhor_click() { throw new NotImplementedException("__main_buttreadhor_click"); }
@@ -39,7 +35,6 @@ public partial class b4p {
 	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
 	private string __main_frmgalilean_mousedown(string a, string b) { throw new NotImplementedException("__main_frmgalilean_mousedown"); }
 	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
-	private string __main_frmpolar_mousedown(string a, string b) { throw new NotImplementedException("__main_frmpolar_mousedown"); }
 	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
 	private string __main_hk_hardkeypressed() { throw new NotImplementedException("__main_hk_hardkeypressed"); }
@@ -59,8 +54,6 @@ public partial class b4p {
 	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
 	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
 	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
-	private string __main_mnupolar_click() { throw new NotImplementedException("__main_mnupolar_click"); }
-	private string __main_mnupolchart_click() { throw new NotImplementedException("__main_mnupolchart_click"); }
 	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
 	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
@@ -70,10 +63,8 @@ public partial class b4p {
 	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
 	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
 	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
-	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
-	private string __main_showpolarlabels() { throw new NotImplementedException("__main_showpolarlabels"); }
 	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
 	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
 	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }
