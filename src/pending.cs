@@ -5,14 +5,6 @@ namespace Dbasic {
 public partial class b4p {
 	private string __main_buttabort_click() { throw new NotImplementedException("__main_buttabort_click"); }
 	private string __main_buttabortslew_click() { throw new NotImplementedException("__main_buttabortslew_click"); }
-	private string __main_buttgmbin_click() { throw new NotImplementedException("__main_buttgmbin_click"); }
-	private string __main_buttgmcas_click() { throw new NotImplementedException("__main_buttgmcas_click"); }
-	private string __main_buttgmedge_click() { throw new NotImplementedException("__main_buttgmedge_click"); }
-	private string __main_buttgmnew_click() { throw new NotImplementedException("__main_buttgmnew_click"); }
-	private string __main_buttgmnow_click() { throw new NotImplementedException("__main_buttgmnow_click"); }
-	private string __main_buttgmorbit_click() { throw new NotImplementedException("__main_buttgmorbit_click"); }
-	private string __main_buttgmref_click() { throw new NotImplementedException("__main_buttgmref_click"); }
-	private string __main_buttgmtilt_click() { throw new NotImplementedException("__main_buttgmtilt_click"); }
 	private string __main_buttgoto_click() { throw new NotImplementedException("__main_buttgoto_click"); }
 	private string __main_buttlocation_click() { throw new NotImplementedException("__main_buttlocation_click"); }
 	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
@@ -40,14 +32,10 @@ public partial class b4p {
 	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
 	private string __main_createkml(string a, string b, string c) { throw new NotImplementedException("__main_createkml"); }
 	private string __main_fillobjgroupcombo() { throw new NotImplementedException("__main_fillobjgroupcombo"); }
-	private string __main_frmgalilean_close() { throw new NotImplementedException("__main_frmgalilean_close"); }
-	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
-	private string __main_frmgalilean_mousedown(string a, string b) { throw new NotImplementedException("__main_frmgalilean_mousedown"); }
 	private string __main_frmlocation_close() { throw new NotImplementedException("__main_frmlocation_close"); }
 	private string __main_frmlocation_show() { throw new NotImplementedException("__main_frmlocation_show"); }
 	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
 	private string __main_frmpolar_mousedown(string a, string b) { throw new NotImplementedException("__main_frmpolar_mousedown"); }
-	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
 	private string __main_gps2date(string a) { throw new NotImplementedException("__main_gps2date"); }
 	private string __main_gps2time(string a) { throw new NotImplementedException("__main_gps2time"); }
@@ -63,7 +51,6 @@ public partial class b4p {
 	private string __main_imgbuttstop_click() { throw new NotImplementedException("__main_imgbuttstop_click"); }
 	private string __main_imgbuttup_buttondown() { throw new NotImplementedException("__main_imgbuttup_buttondown"); }
 	private string __main_imgbuttup_buttonup() { throw new NotImplementedException("__main_imgbuttup_buttonup"); }
-	private string __main_imggmdata_click() { throw new NotImplementedException("__main_imggmdata_click"); }
 	private string __main_jupiterposition() { throw new NotImplementedException("__main_jupiterposition"); }
 	private string __main_keplerorbitcomet(string a, string b) { throw new NotImplementedException("__main_keplerorbitcomet"); }
 	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
@@ -79,7 +66,6 @@ public partial class b4p {
 	private string __main_mercuryposition() { throw new NotImplementedException("__main_mercuryposition"); }
 	private string __main_mnubacklight_click() { throw new NotImplementedException("__main_mnubacklight_click"); }
 	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
-	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
 	private string __main_mnumoon_click() { throw new NotImplementedException("__main_mnumoon_click"); }
 	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
 	private string __main_mnupolar_click() { throw new NotImplementedException("__main_mnupolar_click"); }
@@ -91,10 +77,8 @@ public partial class b4p {
 	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
 	private string __main_moonposition() { throw new NotImplementedException("__main_moonposition"); }
 	private string __main_neptuneposition() { throw new NotImplementedException("__main_neptuneposition"); }
-	private string __main_nextgrstransit(string a) { throw new NotImplementedException("__main_nextgrstransit"); }
 	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
 	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
-	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
 	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }

@@ -64,6 +64,7 @@ public partial class b4p {
 			var__main_site=(string)ini["Site"] ?? "0";
 			var__main_scopeport=(string)ini["ScopePort"] ?? "1";
 			var__main_trackmode=(string)ini["TrackMode"] ?? "1";
+			var__main_optics=(string)ini["Optics"] ?? "0";
 			__main_cmbscopeport.SelectedIndex=int.Parse(var__main_scopeport,cul)-1;
 			__main_cmbtrackmode.SelectedIndex=int.Parse(var__main_trackmode,cul);
 			return "";
@@ -76,7 +77,7 @@ public partial class b4p {
 
 	private string __main_saveinifile() {
 		try {
-			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n");
+			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"Optics="+var__main_optics+"\r\n");
 			return "";
 		}
 		catch (Exception ex) {
