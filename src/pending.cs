@@ -5,14 +5,6 @@ namespace Dbasic {
 public partial class b4p {
 	private string __main_buttabort_click() { throw new NotImplementedException("__main_buttabort_click"); }
 	private string __main_buttabortslew_click() { throw new NotImplementedException("__main_buttabortslew_click"); }
-	private string __main_buttgmbin_click() { throw new NotImplementedException("__main_buttgmbin_click"); }
-	private string __main_buttgmcas_click() { throw new NotImplementedException("__main_buttgmcas_click"); }
-	private string __main_buttgmedge_click() { throw new NotImplementedException("__main_buttgmedge_click"); }
-	private string __main_buttgmnew_click() { throw new NotImplementedException("__main_buttgmnew_click"); }
-	private string __main_buttgmnow_click() { throw new NotImplementedException("__main_buttgmnow_click"); }
-	private string __main_buttgmorbit_click() { throw new NotImplementedException("__main_buttgmorbit_click"); }
-	private string __main_buttgmref_click() { throw new NotImplementedException("__main_buttgmref_click"); }
-	private string __main_buttgmtilt_click() { throw new NotImplementedException("__main_buttgmtilt_click"); }
 	private string __main_buttgoto_click() { throw new NotImplementedException("__main_buttgoto_click"); }
 	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
 	private string __main_buttobjinfo_click() { throw new NotImplementedException("__main_buttobjinfo_click"); }
@@ -31,11 +23,7 @@ public partial class b4p {
 	private string __main_computecomets() { throw new NotImplementedException("__main_computecomets"); }
 	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
 	private string __main_fillobjgroupcombo() { throw new NotImplementedException("__main_fillobjgroupcombo"); }
-	private string __main_frmgalilean_close() { throw new NotImplementedException("__main_frmgalilean_close"); }
-	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
-	private string __main_frmgalilean_mousedown(string a, string b) { throw new NotImplementedException("__main_frmgalilean_mousedown"); }
 	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
-	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
 	private string __main_hk_hardkeypressed() { throw new NotImplementedException("__main_hk_hardkeypressed"); }
 	private string __main_imgbuttdown_buttondown() { throw new NotImplementedException("__main_imgbuttdown_buttondown"); }
@@ -47,22 +35,18 @@ public partial class b4p {
 	private string __main_imgbuttstop_click() { throw new NotImplementedException("__main_imgbuttstop_click"); }
 	private string __main_imgbuttup_buttondown() { throw new NotImplementedException("__main_imgbuttup_buttondown"); }
 	private string __main_imgbuttup_buttonup() { throw new NotImplementedException("__main_imgbuttup_buttonup"); }
-	private string __main_imggmdata_click() { throw new NotImplementedException("__main_imggmdata_click"); }
 	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
 	private string __main_loadconstellations() { throw new NotImplementedException("__main_loadconstellations"); }
 	private string __main_mnubacklight_click() { throw new NotImplementedException("__main_mnubacklight_click"); }
 	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
-	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
 	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
 	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
 	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
 	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
 	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
-	private string __main_nextgrstransit(string a) { throw new NotImplementedException("__main_nextgrstransit"); }
 	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
 	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
-	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
 	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }

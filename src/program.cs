@@ -58,6 +58,7 @@ public partial class b4p {
 			var__main_trackmode=(string)ini["TrackMode"] ?? "1";
 			var__main_gpsport=(string)ini["GpsPort"] ?? "1";
 			var__main_gpsrate=(string)ini["GpsRate"] ?? "4800";
+			var__main_optics=(string)ini["Optics"] ?? "0";
 			__main_cmbscopeport.SelectedIndex=int.Parse(var__main_scopeport,cul)-1;
 			__main_cmbtrackmode.SelectedIndex=int.Parse(var__main_trackmode,cul);
 			return "";
@@ -70,7 +71,8 @@ public partial class b4p {
 
 	private string __main_saveinifile() {
 		try {
-			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"GpsPort="+var__main_gpsport+"\r\n"+"GpsRate="+var__main_gpsrate+"\r\n");
+			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"GpsPort="+var__main_gpsport+"\r\n"+"GpsRate="+var__main_gpsrate+"\r\n"
+				+"Optics="+var__main_optics+"\r\n");
 			return "";
 		}
 		catch (Exception ex) {
