@@ -13,11 +13,7 @@ public partial class b4p {
 	private string __main_buttgmorbit_click() { throw new NotImplementedException("__main_buttgmorbit_click"); }
 	private string __main_buttgmref_click() { throw new NotImplementedException("__main_buttgmref_click"); }
 	private string __main_buttgmtilt_click() { throw new NotImplementedException("__main_buttgmtilt_click"); }
-	private string __main_buttgoto_click() { throw new NotImplementedException("__main_buttgoto_click"); }
 	private string __main_buttlocation_click() { throw new NotImplementedException("__main_buttlocation_click"); }
-	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
-	private string __main_buttobjinfo_click() { throw new NotImplementedException("__main_buttobjinfo_click"); }
-	private string __main_buttobjsort_click() { throw new NotImplementedException("__main_buttobjsort_click"); }
 	private string __main_buttpoleqt_click() { throw new NotImplementedException("__main_buttpoleqt_click"); }
 	private string __main_buttpolflip_click() { throw new NotImplementedException("__main_buttpolflip_click"); }
 	private string __main_buttpolhor_click() { throw new NotImplementedException("__main_buttpolhor_click"); }
@@ -33,19 +29,15 @@ public partial class b4p {
 	private string __main_buttspiralstop_click() { throw new NotImplementedException("__main_buttspiralstop_click"); }
 	private string __main_cmbgpsport_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsport_selectionchanged"); }
 	private string __main_cmbgpsrate_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsrate_selectionchanged"); }
-	private string __main_cmbobjconst_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjconst_selectionchanged"); }
-	private string __main_cmbobjgroup_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjgroup_selectionchanged"); }
 	private string __main_computeasteroids() { throw new NotImplementedException("__main_computeasteroids"); }
 	private string __main_computecomets() { throw new NotImplementedException("__main_computecomets"); }
 	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
 	private string __main_createkml(string a, string b, string c) { throw new NotImplementedException("__main_createkml"); }
-	private string __main_fillobjgroupcombo() { throw new NotImplementedException("__main_fillobjgroupcombo"); }
 	private string __main_frmgalilean_close() { throw new NotImplementedException("__main_frmgalilean_close"); }
 	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
 	private string __main_frmgalilean_mousedown(string a, string b) { throw new NotImplementedException("__main_frmgalilean_mousedown"); }
 	private string __main_frmlocation_close() { throw new NotImplementedException("__main_frmlocation_close"); }
 	private string __main_frmlocation_show() { throw new NotImplementedException("__main_frmlocation_show"); }
-	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
 	private string __main_frmpolar_mousedown(string a, string b) { throw new NotImplementedException("__main_frmpolar_mousedown"); }
 	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
@@ -66,8 +58,6 @@ public partial class b4p {
 	private string __main_imggmdata_click() { throw new NotImplementedException("__main_imggmdata_click"); }
 	private string __main_jupiterposition() { throw new NotImplementedException("__main_jupiterposition"); }
 	private string __main_keplerorbitcomet(string a, string b) { throw new NotImplementedException("__main_keplerorbitcomet"); }
-	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
-	private string __main_loadconstellations() { throw new NotImplementedException("__main_loadconstellations"); }
 	private string __main_locbuttadd_click() { throw new NotImplementedException("__main_locbuttadd_click"); }
 	private string __main_locbuttdelete_click() { throw new NotImplementedException("__main_locbuttdelete_click"); }
 	private string __main_locbuttkml_click() { throw new NotImplementedException("__main_locbuttkml_click"); }
@@ -88,7 +78,6 @@ public partial class b4p {
 	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
 	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
-	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
 	private string __main_moonposition() { throw new NotImplementedException("__main_moonposition"); }
 	private string __main_neptuneposition() { throw new NotImplementedException("__main_neptuneposition"); }
 	private string __main_nextgrstransit(string a) { throw new NotImplementedException("__main_nextgrstransit"); }
@@ -105,10 +94,8 @@ public partial class b4p {
 	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
 	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
 	private string __main_sunposition() { throw new NotImplementedException("__main_sunposition"); }
-	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }
 	private string __main_timer1_tick() { throw new NotImplementedException("__main_timer1_tick"); }
 	private string __main_timerreg_tick() { throw new NotImplementedException("__main_timerreg_tick"); }
-	private string __main_updateobjects() { throw new NotImplementedException("__main_updateobjects"); }
 	private string __main_uranusposition() { throw new NotImplementedException("__main_uranusposition"); }
 	private string __main_venusposition() { throw new NotImplementedException("__main_venusposition"); }
 }

@@ -41,6 +41,17 @@ public partial class b4p {
 				var__main_zt=(west ? -zone : zone).ToString(cul);
 				var__main_sv=(string)__main_tblloc.GetCell("Column12",row,true);
 			}
+			// The object table: RA and Dec in degrees first, hidden (GoTo and Sync read them), then
+			// what the list shows.
+			string[] objcols={"RA","Dec","Name","Mag","Group","Const","Sep","PA","Mag2"};
+			int[] objwidths={0,0,80,35,75,35,35,35,35};
+			for(int i=0;i<objcols.Length;i++){
+				__main_tblobj.AddCol(objcols[i], objwidths[i]);
+			}
+			__main_updateobjects();
+			__main_loadconstellations();
+			__main_fillobjgroupcombo();
+			__main_loadconstcombo();
 			__main_frmnexstar.Show();
 			__main_displayhc("PNSC ready"+((var__main_currow=="-1") ? "" : "\r\nSite: "+(string)__main_tblloc.GetCell("Column1",row,true)));
 			return "";

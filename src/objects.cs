@@ -1,0 +1,217 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.IO;
+namespace Dbasic {
+// Job group F: GoTo Objects (frmobjects): the object table from the catalogue and the bodies computed
+// for now, its filters, sort, selection and info, What's Up?. tblobj holds RA and Dec in degrees
+// (J2000 for the catalogue, of date for the computed rows), then Name, Mag, Group, Const, and for a
+// double star Sep (arcseconds), PA (degrees) and Mag2.
+public partial class b4p {
+	// The constellations' names by abbreviation, in the order of their abbreviations.
+	internal SortedList __main_constellations=new SortedList();
+
+	private string __main_buttgoto_click() {
+		try {
+			// Fills the table anew: the computed rows for now, and all rows after What's Up?.
+			__main_updateobjects();
+			__main_frmobjects.Show();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttgoto_click");
+			return "";
+		}
+	}
+
+	private string __main_updateobjects() {
+		try {
+			__main_tblobj.dataTable.Rows.Clear();
+			__main_tblobj.LoadCSV("objects.csv",',',false);
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_updateobjects");
+			return "";
+		}
+	}
+
+	private string __main_loadconstellations() {
+		try {
+			__main_constellations.Clear();
+			foreach(string line in File.ReadAllLines("constellations.csv")){
+				string[] f=line.Split(',');
+				__main_constellations[f[0]]=f[1];
+			}
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_loadconstellations");
+			return "";
+		}
+	}
+
+	// "All", then each constellation as "And - Andromeda"; the filter takes the abbreviation.
+	private string __main_loadconstcombo() {
+		try {
+			__main_cmbobjconst.Items.Clear();
+			__main_cmbobjconst.Items.Add("All");
+			foreach(DictionaryEntry c in __main_constellations){
+				__main_cmbobjconst.Items.Add(c.Key+" - "+c.Value);
+			}
+			__main_cmbobjconst.SelectedIndex=0;
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_loadconstcombo");
+			return "";
+		}
+	}
+
+	// "All", then each group in the table in the order it first appears.
+	private string __main_fillobjgroupcombo() {
+		try {
+			__main_cmbobjgroup.Items.Clear();
+			__main_cmbobjgroup.Items.Add("All");
+			foreach(DataRow r in __main_tblobj.dataTable.Rows){
+				if(!__main_cmbobjgroup.Items.Contains(r["Group"])) __main_cmbobjgroup.Items.Add(r["Group"]);
+			}
+			__main_cmbobjgroup.SelectedIndex=0;
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_fillobjgroupcombo");
+			return "";
+		}
+	}
+
+	// The two filters combine: each change applies both combos' choices.
+	private string __main_cmbobjgroup_selectionchanged(string index, string value) {
+		try {
+			string f="";
+			if(__main_cmbobjgroup.SelectedIndex>0) f="Group='"+__main_cmbobjgroup.SelectedItem+"'";
+			if(__main_cmbobjconst.SelectedIndex>0) f+=((f=="") ? "" : " AND ")+"Const='"+((string)__main_cmbobjconst.SelectedItem).Substring(0,3)+"'";
+			__main_tblobj.dataTable.DefaultView.RowFilter=f;
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_cmbobjgroup_selectionchanged");
+			return "";
+		}
+	}
+
+	private string __main_cmbobjconst_selectionchanged(string index, string value) {
+		try {
+			return __main_cmbobjgroup_selectionchanged(index, value);
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_cmbobjconst_selectionchanged");
+			return "";
+		}
+	}
+
+	private string __main_buttobjfilteroff_click() {
+		try {
+			__main_cmbobjgroup.SelectedIndex=0;
+			__main_cmbobjconst.SelectedIndex=0;
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttobjfilteroff_click");
+			return "";
+		}
+	}
+
+	private string __main_buttobjsort_click() {
+		try {
+			__main_tblobj.dataTable.DefaultView.Sort="Name";
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttobjsort_click");
+			return "";
+		}
+	}
+
+	private string __main_tblobj_selectionchanged(string column, string row) {
+		try {
+			// A filter that leaves no row still raises the event for row 0.
+			if(__main_tblobj.CurrentCell.RowNumber>=__main_tblobj.dataTable.DefaultView.Count) return "";
+			var__main_lastobject=__main_objcell("Name");
+			__main_labobj.Text=var__main_lastobject+": "+__main_objaltaz();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_tblobj_selectionchanged");
+			return "";
+		}
+	}
+
+	// A cell of the selected row.
+	private string __main_objcell(string column) {
+		return Convert.ToString(__main_tblobj.GetCell(column, __main_tblobj.CurrentCell.RowNumber, true), cul);
+	}
+
+	// Altitude and azimuth of the selected row now, or that it is below the horizon.
+	private string __main_objaltaz() {
+		__main_juliandate();
+		double rad=double.Parse(var__main_rad,cul);
+		double az=double.Parse(__main_azimuth((double.Parse(var__main_sl,cul)*rad-double.Parse(__main_objcell("RA"),cul)*rad).ToString(cul), (double.Parse(__main_objcell("Dec"),cul)*rad).ToString(cul)),cul)/rad;
+		double alt=double.Parse(var__main_alt,cul)/rad;
+		return (alt<0) ? "below horizon" : "Alt "+alt.ToString("0.0",cul)+"°, Az "+az.ToString("0.0",cul)+"°";
+	}
+
+	// Shows or hides the selected object's data over the table.
+	private string __main_buttobjinfo_click() {
+		try {
+			if(__main_txtobjinfo.Visible || __main_tblobj.CurrentCell.RowNumber>=__main_tblobj.dataTable.DefaultView.Count){
+				__main_txtobjinfo.Visible=false;
+				return "";
+			}
+			double rad=double.Parse(var__main_rad,cul);
+			string text=__main_objcell("Name")+"\r\n"+"RA: "+__main_degreera((double.Parse(__main_objcell("RA"),cul)*rad).ToString(cul))+"\r\n"+"Dec: "+__main_degreede((double.Parse(__main_objcell("Dec"),cul)*rad).ToString(cul))+"\r\n";
+			text+=__main_objaltaz()+"\r\n"+"Magnitude: "+__main_objcell("Mag")+"\r\n";
+			text+="Constellation: "+__main_constellations[__main_objcell("Const")]+"\r\n"+"Group: "+__main_objcell("Group");
+			__main_txtobjinfo.Text=text;
+			__main_txtobjinfo.Visible=true;
+			// The text box lies over the button; the button stays on top to hide it again.
+			__main_buttobjinfo.BringToFront();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttobjinfo_click");
+			return "";
+		}
+	}
+
+	// Lists only the objects above the horizon now.
+	private string __main_mnuwhatsup_click() {
+		try {
+			__main_updateobjects();
+			double rad=double.Parse(var__main_rad,cul);
+			DataRowCollection rows=__main_tblobj.dataTable.Rows;
+			for(int i=rows.Count-1;i>=0;i--){
+				if(__main_checkaltitude((double.Parse((string)rows[i]["RA"],cul)*rad).ToString(cul), (double.Parse((string)rows[i]["Dec"],cul)*rad).ToString(cul))=="false") rows.RemoveAt(i);
+			}
+			__main_frmobjects.Show();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_mnuwhatsup_click");
+			return "";
+		}
+	}
+
+	private string __main_frmobjects_close() {
+		try {
+			__main_txtobjinfo.Visible=false;
+			__main_frmnexstar.Show();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_frmobjects_close");
+			return "";
+		}
+	}
+}
+}
