@@ -10,6 +10,9 @@ namespace Dbasic {
 public partial class b4p {
 	// The constellations' names by abbreviation, in the order of their abbreviations.
 	internal SortedList __main_constellations=new SortedList();
+	// The planets by their number from the Sun less one, and their equatorial diameters (km).
+	static readonly string[] planetnames={"Mercury","Venus","","Mars","Jupiter","Saturn","Uranus","Neptune"};
+	static readonly double[] planetdiameters={4879,12104,0,6792,142984,120536,51118,49528};
 
 	private string __main_buttgoto_click() {
 		try {
@@ -28,10 +31,66 @@ public partial class b4p {
 		try {
 			__main_tblobj.dataTable.Rows.Clear();
 			__main_tblobj.LoadCSV("objects.csv",',',false);
+			__main_juliandate();
+			__main_computeplanets();
+			__main_computecomets();
+			__main_computeasteroids();
 			return "";
 		}
 		catch (Exception ex) {
 			ShowError(ex,"__main_updateobjects");
+			return "";
+		}
+	}
+
+	// Adds a row for the body whose position was computed last, RA and Dec in degrees like the catalogue.
+	private void __main_addobject(string name, string mag, string group) {
+		double rad=double.Parse(var__main_rad,cul);
+		__main_tblobj.AddRow(new object[]{Math.Round(double.Parse(var__main_ra,cul)/rad,3).ToString(cul), Math.Round(double.Parse(var__main_dec,cul)/rad,3).ToString(cul), name, mag, group, ""});
+	}
+
+	// The Sun, the Moon and the planets for jd.
+	private string __main_computeplanets() {
+		try {
+			__main_sunposition();
+			__main_addobject("Sun","-26.7","Sun");
+			__main_moonposition();
+			// The Moon's magnitude by its phase angle, close to 180 degrees less its elongation.
+			double e=__main_moonelong(double.Parse(var__main_jd,cul)), i=180-Math.Min(e,2*Math.PI-e)*180/Math.PI;
+			__main_addobject("Moon",Math.Round(-12.73+0.026*i+4e-9*Math.Pow(i,4),1).ToString(cul),"Moon");
+			for(int p=0;p<8;p++){
+				if(planetnames[p]!="") __main_addobject(planetnames[p],__main_magnitudes((p+1).ToString(cul)),"Planet");
+			}
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_computeplanets");
+			return "";
+		}
+	}
+
+	private string __main_computecomets() {
+		try {
+			foreach(string line in File.ReadAllLines("comets.csv")){
+				__main_addobject(line.Split(',')[0],__main_keplerorbitcomet(line,"0"),"Comet");
+			}
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_computecomets");
+			return "";
+		}
+	}
+
+	private string __main_computeasteroids() {
+		try {
+			foreach(string line in File.ReadAllLines("asteroids.csv")){
+				__main_addobject(line.Split(',')[0],__main_keplerorbitcomet(line,"1"),"Asteroid");
+			}
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_computeasteroids");
 			return "";
 		}
 	}
@@ -170,8 +229,10 @@ public partial class b4p {
 			}
 			double rad=double.Parse(var__main_rad,cul);
 			string text=__main_objcell("Name")+"\r\n"+"RA: "+__main_degreera((double.Parse(__main_objcell("RA"),cul)*rad).ToString(cul))+"\r\n"+"Dec: "+__main_degreede((double.Parse(__main_objcell("Dec"),cul)*rad).ToString(cul))+"\r\n";
-			text+=__main_objaltaz()+"\r\n"+"Magnitude: "+__main_objcell("Mag")+"\r\n";
-			text+="Constellation: "+__main_constellations[__main_objcell("Const")]+"\r\n"+"Group: "+__main_objcell("Group");
+			text+=__main_objaltaz()+"\r\n"+((__main_objcell("Group")=="Planet") ? __main_planetphysdata() : "Magnitude: "+__main_objcell("Mag"))+"\r\n";
+			// The computed rows have no constellation.
+			if(__main_objcell("Const")!="") text+="Constellation: "+__main_constellations[__main_objcell("Const")]+"\r\n";
+			text+="Group: "+__main_objcell("Group");
 			__main_txtobjinfo.Text=text;
 			__main_txtobjinfo.Visible=true;
 			// The text box lies over the button; the button stays on top to hide it again.
@@ -180,6 +241,35 @@ public partial class b4p {
 		}
 		catch (Exception ex) {
 			ShowError(ex,"__main_buttobjinfo_click");
+			return "";
+		}
+	}
+
+	// The physical data of the selected planet now.
+	private string __main_planetphysdata() {
+		try {
+			int p=Array.IndexOf(planetnames,__main_objcell("Name"));
+			return __main_physephem((p+1).ToString(cul),__main_juliandate(),planetdiameters[p].ToString(cul));
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_planetphysdata");
+			return "";
+		}
+	}
+
+	// Distance, apparent diameter, illuminated fraction and magnitude of planet (its number from the
+	// Sun) at Julian date jd, for its diameter in km.
+	private string __main_physephem(string planet, string jd, string diameter) {
+		try {
+			var__main_jd=jd;
+			string mag=__main_magnitudes(planet);
+			double d=double.Parse(var__main_dist,cul);
+			double size=double.Parse(diameter,cul)/(d*149597870.7)*180*3600/Math.PI;
+			double lit=(1+Math.Cos(__main_phaseangle()))/2;
+			return "Distance: "+d.ToString("0.000",cul)+" AU\r\n"+"Diameter: "+size.ToString("0.0",cul)+"\"\r\n"+"Illuminated: "+(lit*100).ToString("0",cul)+"%\r\n"+"Magnitude: "+mag;
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_physephem");
 			return "";
 		}
 	}

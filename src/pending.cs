@@ -29,9 +29,6 @@ public partial class b4p {
 	private string __main_buttspiralstop_click() { throw new NotImplementedException("__main_buttspiralstop_click"); }
 	private string __main_cmbgpsport_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsport_selectionchanged"); }
 	private string __main_cmbgpsrate_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsrate_selectionchanged"); }
-	private string __main_computeasteroids() { throw new NotImplementedException("__main_computeasteroids"); }
-	private string __main_computecomets() { throw new NotImplementedException("__main_computecomets"); }
-	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
 	private string __main_createkml(string a, string b, string c) { throw new NotImplementedException("__main_createkml"); }
 	private string __main_frmgalilean_close() { throw new NotImplementedException("__main_frmgalilean_close"); }
 	private string __main_frmgalilean_keypress(string a) { throw new NotImplementedException("__main_frmgalilean_keypress"); }
@@ -73,8 +70,6 @@ public partial class b4p {
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
 	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
 	private string __main_nextgrstransit(string a) { throw new NotImplementedException("__main_nextgrstransit"); }
-	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
-	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
 	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
 	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }

@@ -11,7 +11,8 @@ using Dbasic;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 // Starts the program as Main does, on a thread of its own, in a new working folder that holds the
-// shipped PNSC.ini and the files a test puts there first; answers the message boxes it shows.
+// shipped PNSC.ini and data files (*.csv) and the files a test puts there first; answers the message
+// boxes it shows.
 static class App {
 	public static void Run(Action<b4p> body, Dictionary<string, string> files = null) {
 		Exception error = null;
@@ -19,6 +20,7 @@ static class App {
 			string dir = Path.Combine(Path.GetTempPath(), "pnsc-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(dir);
 			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PNSC.ini"), Path.Combine(dir, "PNSC.ini"));
+			foreach (string f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.csv")) File.Copy(f, Path.Combine(dir, Path.GetFileName(f)));
 			if (files != null) foreach (var f in files) File.WriteAllText(Path.Combine(dir, f.Key), f.Value);
 			Directory.SetCurrentDirectory(dir);
 			b4p program = null;
