@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using Dbasic;
+using Xunit;
+
+// Job group F: GoTo Objects. Fixed values from python3-ephem.
+public class ObjectTests {
+	static double D(object s) { return double.Parse((string)s, CultureInfo.InvariantCulture); }
+	static DataView View(b4p p) { return p.__main_tblobj.dataTable.DefaultView; }
+	static List<string> Names(b4p p) { return View(p).Cast<DataRowView>().Select(r => (string)r["Name"]).ToList(); }
+	static DataRowView Row(b4p p, string name) { return View(p)[Names(p).IndexOf(name)]; }
+
+	// Selects a row as a tap on it does.
+	static void Select(b4p p, string name) { p.__main_tblobj.CurrentCell = new DataGridCell(Names(p).IndexOf(name), 2); }
+
+	[Fact]
+	public void TheTableHoldsTheCatalogueAndTheBodiesComputedForNow() {
+		App.Run(p => {
+			App.Sub(p, "buttgoto_click");
+			Assert.True(p.__main_frmobjects.Visible);
+			Assert.Equal(File.ReadAllLines("objects.csv").Length + 9 + 3 + 3, View(p).Count);
+			Assert.Equal("10.675 41.267 M31 3.4 Galaxy And", string.Join(" ", Row(p, "M31").Row.ItemArray.Take(6)));
+			Assert.Equal("34.4 54 5.1", string.Join(" ", Row(p, "Albireo").Row.ItemArray.Skip(6)));
+			Assert.Equal(new object[] { "Moon", "Planet", "Planet", "Comet", "Asteroid" }, new[] { "Moon", "Venus", "Neptune", "2P/Encke", "Vesta" }.Select(n => Row(p, n)["Group"]));
+			Assert.InRange(D(Row(p, "Ceres")["Mag"]), 6, 10);
+			// The Sun of now by the usual low-precision formula (a hundredth of a degree).
+			double d = DateTime.UtcNow.ToOADate() + 2415018.5 - 2451545, r = Math.PI / 180;
+			double g = (357.528 + 0.9856003 * d) * r, l = (280.460 + 0.9856474 * d + 1.915 * Math.Sin(g) + 0.02 * Math.Sin(2 * g)) * r, e = 23.439 * r;
+			double ra = (Math.Atan2(Math.Cos(e) * Math.Sin(l), Math.Cos(l)) / r + 360) % 360;
+			Assert.InRange((D(Row(p, "Sun")["RA"]) - ra + 540) % 360 - 180, -0.05, 0.05);
+			Assert.InRange(D(Row(p, "Sun")["Dec"]) - Math.Asin(Math.Sin(e) * Math.Sin(l)) / r, -0.05, 0.05);
+		});
+	}
+
+	[Fact]
+	public void FiltersCombineFilterOffShowsAllAndSortOrdersByName() {
+		App.Run(p => {
+			int all = View(p).Count;
+			Assert.Equal(new object[] { "All", "Star", "Double", "Nebula", "Globular", "Open Cluster", "Galaxy", "Sun", "Moon", "Planet", "Comet", "Asteroid" }, p.__main_cmbobjgroup.Items.Cast<object>());
+			Assert.Equal(89, p.__main_cmbobjconst.Items.Count);
+			p.__main_cmbobjgroup.SelectedItem = "Double";
+			Assert.Equal(16, View(p).Count);
+			p.__main_cmbobjconst.SelectedItem = "Cyg - Cygnus";
+			Assert.Equal(new[] { "Albireo", "61 Cygni" }, Names(p));
+			p.__main_cmbobjgroup.SelectedIndex = 0;
+			Assert.Equal(new[] { "Deneb", "Albireo", "61 Cygni", "M29", "M39" }, Names(p));
+			// A filter that leaves no row.
+			p.__main_cmbobjgroup.SelectedItem = "Comet";
+			Assert.Empty(Names(p));
+			App.Sub(p, "buttobjfilteroff_click");
+			Assert.Equal(all, View(p).Count);
+			Assert.Equal(0, p.__main_cmbobjconst.SelectedIndex + p.__main_cmbobjgroup.SelectedIndex);
+			App.Sub(p, "buttobjsort_click");
+			List<string> names = Names(p);
+			Assert.Equal(names.OrderBy(n => n, StringComparer.Create(p.__main_tblobj.dataTable.Locale, true)), names);
+			Assert.Equal(all, names.Count);
+		});
+	}
+
+	[Fact]
+	public void ASelectionShowsAltAzOrBelowHorizon() {
+		App.Run(p => {
+			p.var__main_gb = "50";
+			App.Sub(p, "buttgoto_click");
+			Select(p, "Polaris");
+			Assert.Equal("Polaris", p.var__main_lastobject);
+			Match m = Regex.Match(p.__main_labobj.Text, @"^Polaris: Alt (\d+\.\d)°, Az (\d+\.\d)°$");
+			Assert.InRange(D(m.Groups[1].Value), 49.2, 50.8);
+			Assert.InRange((D(m.Groups[2].Value) + 180) % 360, 178.8, 181.2);
+			Select(p, "Acrux");
+			Assert.Equal("Acrux: below horizon", p.__main_labobj.Text);
+		});
+	}
+
+	[Fact]
+	public void InfoForAStarAndForAPlanetThenCloseHidesIt() {
+		App.Run(p => {
+			App.Sub(p, "buttgoto_click");
+			Select(p, "Sirius");
+			App.Sub(p, "buttobjinfo_click");
+			Assert.True(p.__main_txtobjinfo.Visible);
+			Assert.StartsWith("Sirius\r\nRA: 06:45:09\r\nDec: -16°42'58\"\r\n", p.__main_txtobjinfo.Text);
+			Assert.EndsWith("\r\nMagnitude: -1.4\r\nConstellation: Canis Major\r\nGroup: Star", p.__main_txtobjinfo.Text);
+			App.Sub(p, "buttobjinfo_click");
+			Assert.False(p.__main_txtobjinfo.Visible);
+			Select(p, "Venus");
+			App.Sub(p, "buttobjinfo_click");
+			Assert.Matches(@"\r\nDistance: [\d.]+ AU\r\nDiameter: [\d.]+""\r\nIlluminated: \d+%\r\nMagnitude: -[\d.]+\r\nGroup: Planet$", p.__main_txtobjinfo.Text);
+			p.__main_frmobjects.Close();
+			Assert.False(p.__main_txtobjinfo.Visible);
+			Assert.False(p.__main_frmobjects.Visible);
+			// Venus on 2026 December 26, 0h UT: 0.6079 AU, 45% lit, magnitude -4.33.
+			string[] v = Regex.Matches(App.Sub(p, "physephem", "2", "2461400.5", "12104"), @"-?[\d.]+").Cast<Match>().Select(x => x.Value).ToArray();
+			Assert.Equal(0.608, D(v[0]), 2);
+			Assert.Equal(12104 / (0.6079 * 149597870.7) * 206264.8, D(v[1]), 1);
+			Assert.InRange(D(v[2]), 44, 46);
+			Assert.InRange(D(v[3]), -4.58, -4.08);
+		});
+	}
+
+	[Fact]
+	public void WhatsUpAtTheNorthPoleListsTheNorthernSkyOnly() {
+		App.Run(p => {
+			App.Click(p, "mnuwhatsup");
+			Assert.True(p.__main_frmobjects.Visible);
+			List<string> up = Names(p);
+			App.Sub(p, "buttgoto_click");
+			Assert.Equal(View(p).Cast<DataRowView>().Where(r => D(r["Dec"]) > 0).Select(r => (string)r["Name"]), up);
+			Assert.InRange(up.Count, 50, View(p).Count - 50);
+		}, new Dictionary<string, string> { { "sites.csv", "Pole,90,0,0,0,0,0,0,0,0,0,0\r\n" } });
+	}
+}
