@@ -1,10 +1,11 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Drawing;
 using System.IO;
 namespace Dbasic {
-// Job group F: GoTo Objects (frmobjects): the object table from the catalogue and the bodies computed
-// for now, its filters, sort, selection and info, What's Up?. tblobj holds RA and Dec in degrees
+// Job groups F and J: GoTo Objects (frmobjects): the object table from the catalogue and the bodies computed
+// for now, its filters, sort, selection and info, What's Up?; the binary grid (frmbinary). tblobj holds RA and Dec in degrees
 // (J2000 for the catalogue, of date for the computed rows), then Name, Mag, Group, Const, and for a
 // double star Sep (arcseconds), PA (degrees) and Mag2.
 public partial class b4p {
@@ -195,8 +196,10 @@ public partial class b4p {
 	private string __main_tblobj_selectionchanged(string column, string row) {
 		try {
 			// A filter that leaves no row still raises the event for row 0.
+			__main_mnubingrid.Enabled=false;
 			if(__main_tblobj.CurrentCell.RowNumber>=__main_tblobj.dataTable.DefaultView.Count) return "";
 			var__main_lastobject=__main_objcell("Name");
+			__main_mnubingrid.Enabled=__main_objcell("Group")=="Double";
 			__main_labobj.Text=var__main_lastobject+": "+__main_objaltaz();
 			return "";
 		}
@@ -288,6 +291,40 @@ public partial class b4p {
 		}
 		catch (Exception ex) {
 			ShowError(ex,"__main_mnuwhatsup_click");
+			return "";
+		}
+	}
+
+	// Draws the selected double star on frmbinary as it stands in the sky, north up and east left: a
+	// grid in arcseconds, the primary at the centre and the companion at its position angle (from north
+	// through east) and separation.
+	private string __main_mnubingrid_click() {
+		try {
+			double sep=double.Parse(__main_objcell("Sep"),cul), pa=double.Parse(__main_objcell("PA"),cul)*Math.PI/180;
+			// The grid reaches the next of 1, 2, 5, 10, 20 ... arcseconds from the separation, in five
+			// lines each side.
+			double g=1;
+			for(int n=0;g<sep;n++) g*=(n%3==1) ? 2.5 : 2;
+			const int cx=120, cy=160, r=100;
+			Graphics gr=__main_frmbinary.graphics;
+			gr.Clear(__main_frmbinary.BackColor);
+			Pen line=new Pen(Color.FromArgb(96,0,0)), axis=new Pen(Color.FromArgb(192,0,0));
+			for(int i=-5;i<=5;i++){
+				gr.DrawLine((i==0) ? axis : line, cx+i*r/5, cy-r, cx+i*r/5, cy+r);
+				gr.DrawLine((i==0) ? axis : line, cx-r, cy+i*r/5, cx+r, cy+i*r/5);
+			}
+			Brush text=new SolidBrush(Color.FromArgb(255,128,0));
+			gr.DrawString("N", __main_frmbinary.Font, text, cx-5, cy-r-15);
+			gr.DrawString("E", __main_frmbinary.Font, text, cx-r-14, cy-7);
+			gr.DrawString(__main_objcell("Name")+"\r\n"+"Sep "+__main_objcell("Sep")+"\"   PA "+__main_objcell("PA")+"°"+"\r\n"+"Mag "+__main_objcell("Mag")+" / "+__main_objcell("Mag2")+"   Grid "+(g/5).ToString(cul)+"\"", __main_frmbinary.Font, text, 4, 2);
+			gr.FillEllipse(Brushes.White, cx-4, cy-4, 9, 9);
+			gr.FillEllipse(new SolidBrush(Color.FromArgb(128,192,255)), (float)(cx-sep/g*r*Math.Sin(pa))-3, (float)(cy-sep/g*r*Math.Cos(pa))-3, 7, 7);
+			__main_frmbinary.Refresh();
+			__main_frmbinary.Show();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_mnubingrid_click");
 			return "";
 		}
 	}

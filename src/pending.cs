@@ -60,7 +60,6 @@ public partial class b4p {
 	private string __main_locbuttprev_click() { throw new NotImplementedException("__main_locbuttprev_click"); }
 	private string __main_locbuttscope_click() { throw new NotImplementedException("__main_locbuttscope_click"); }
 	private string __main_mnubacklight_click() { throw new NotImplementedException("__main_mnubacklight_click"); }
-	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
 	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
 	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
 	private string __main_mnupolar_click() { throw new NotImplementedException("__main_mnupolar_click"); }

@@ -1,15 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Dbasic;
 using Xunit;
 
-// Job group F: GoTo Objects. Fixed values from python3-ephem.
+// Job groups F and J: GoTo Objects and the binary grid. Fixed values from python3-ephem.
 public class ObjectTests {
 	static double D(object s) { return double.Parse((string)s, CultureInfo.InvariantCulture); }
 	static DataView View(b4p p) { return p.__main_tblobj.dataTable.DefaultView; }
@@ -114,5 +116,33 @@ public class ObjectTests {
 			Assert.Equal(View(p).Cast<DataRowView>().Where(r => D(r["Dec"]) > 0).Select(r => (string)r["Name"]), up);
 			Assert.InRange(up.Count, 50, View(p).Count - 50);
 		}, new Dictionary<string, string> { { "sites.csv", "Pole,90,0,0,0,0,0,0,0,0,0,0\r\n" } });
+	}
+
+	// The centre of the pixels of a colour on frmbinary's drawing surface.
+	static PointF Centre(b4p p, Color c) {
+		Bitmap b = (Bitmap)typeof(Dbasic.EnhancedControls.CEnhancedForm).GetField("surface", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(p.__main_frmbinary);
+		var px = Enumerable.Range(0, b.Width * b.Height).Where(i => b.GetPixel(i % b.Width, i / b.Width).ToArgb() == c.ToArgb()).ToList();
+		return new PointF((float)px.Average(i => i % b.Width), (float)px.Average(i => i / b.Width));
+	}
+
+	[Fact]
+	public void TheBinaryGridIsForDoublesAndPlacesTheCompanionByAngleAndSeparation() {
+		App.Run(p => {
+			App.Sub(p, "buttgoto_click");
+			Select(p, "Vega");
+			Assert.False(p.__main_mnubingrid.Enabled);
+			// Name, separation, angle and the grid's reach of five 1-2-5 steps, 100 pixels.
+			foreach (var d in new[] { Tuple.Create("Albireo", 34.4, 54.0, 50.0), Tuple.Create("Epsilon Lyrae", 208.0, 173.0, 500.0) }) {
+				Select(p, d.Item1);
+				Assert.True(p.__main_mnubingrid.Enabled);
+				App.Click(p, "mnubingrid");
+				Assert.True(p.__main_frmbinary.Visible);
+				PointF a = Centre(p, Color.White), b = Centre(p, Color.FromArgb(128, 192, 255));
+				// North up, east left.
+				double dx = a.X - b.X, dy = a.Y - b.Y;
+				Assert.InRange(Math.Sqrt(dx * dx + dy * dy) - d.Item2 / d.Item4 * 100, -1, 1);
+				Assert.InRange((Math.Atan2(dx, dy) * 180 / Math.PI + 360) % 360 - d.Item3, -1, 1);
+			}
+		});
 	}
 }
