@@ -5,10 +5,6 @@ namespace Dbasic {
 public partial class b4p {
 	private string __main_buttabort_click() { throw new NotImplementedException("__main_buttabort_click"); }
 	private string __main_buttabortslew_click() { throw new NotImplementedException("__main_buttabortslew_click"); }
-	private string __main_buttgoto_click() { throw new NotImplementedException("__main_buttgoto_click"); }
-	private string __main_buttobjfilteroff_click() { throw new NotImplementedException("__main_buttobjfilteroff_click"); }
-	private string __main_buttobjinfo_click() { throw new NotImplementedException("__main_buttobjinfo_click"); }
-	private string __main_buttobjsort_click() { throw new NotImplementedException("__main_buttobjsort_click"); }
 	private string __main_buttreadeqt_click() { throw new NotImplementedException("__main_buttreadeqt_click"); }
 	private string __main_buttreadgeo_click() { throw new NotImplementedException("__main_buttreadgeo_click"); }
 	private string __main_buttreadhor_click() { throw new NotImplementedException("__main_buttreadhor_click"); }
@@ -17,13 +13,6 @@ public partial class b4p {
 	private string __main_buttslew_click() { throw new NotImplementedException("__main_buttslew_click"); }
 	private string __main_buttspiral_click() { throw new NotImplementedException("__main_buttspiral_click"); }
 	private string __main_buttspiralstop_click() { throw new NotImplementedException("__main_buttspiralstop_click"); }
-	private string __main_cmbobjconst_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjconst_selectionchanged"); }
-	private string __main_cmbobjgroup_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbobjgroup_selectionchanged"); }
-	private string __main_computeasteroids() { throw new NotImplementedException("__main_computeasteroids"); }
-	private string __main_computecomets() { throw new NotImplementedException("__main_computecomets"); }
-	private string __main_computeplanets() { throw new NotImplementedException("__main_computeplanets"); }
-	private string __main_fillobjgroupcombo() { throw new NotImplementedException("__main_fillobjgroupcombo"); }
-	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
 	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
 	private string __main_hk_hardkeypressed() { throw new NotImplementedException("__main_hk_hardkeypressed"); }
 	private string __main_imgbuttdown_buttondown() { throw new NotImplementedException("__main_imgbuttdown_buttondown"); }
@@ -35,24 +24,16 @@ public partial class b4p {
 	private string __main_imgbuttstop_click() { throw new NotImplementedException("__main_imgbuttstop_click"); }
 	private string __main_imgbuttup_buttondown() { throw new NotImplementedException("__main_imgbuttup_buttondown"); }
 	private string __main_imgbuttup_buttonup() { throw new NotImplementedException("__main_imgbuttup_buttonup"); }
-	private string __main_loadconstcombo() { throw new NotImplementedException("__main_loadconstcombo"); }
-	private string __main_loadconstellations() { throw new NotImplementedException("__main_loadconstellations"); }
 	private string __main_mnubacklight_click() { throw new NotImplementedException("__main_mnubacklight_click"); }
-	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
 	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
 	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
 	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
 	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
-	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
-	private string __main_physephem(string a, string b, string c) { throw new NotImplementedException("__main_physephem"); }
-	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
 	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
 	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
 	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
 	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
-	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }
 	private string __main_timerreg_tick() { throw new NotImplementedException("__main_timerreg_tick"); }
-	private string __main_updateobjects() { throw new NotImplementedException("__main_updateobjects"); }
 }
 }
