@@ -4,7 +4,6 @@ namespace Dbasic {
 // its subs out of here, written for real, and the file goes when it is empty.
 public partial class b4p {
 	private string __main_buttabort_click() { throw new NotImplementedException("__main_buttabort_click"); }
-	private string __main_buttabortslew_click() { throw new NotImplementedException("__main_buttabortslew_click"); }
 	private string __main_buttgmbin_click() { throw new NotImplementedException("__main_buttgmbin_click"); }
 	private string __main_buttgmcas_click() { throw new NotImplementedException("__main_buttgmcas_click"); }
 	private string __main_buttgmedge_click() { throw new NotImplementedException("__main_buttgmedge_click"); }
@@ -22,11 +21,6 @@ public partial class b4p {
 	private string __main_buttpolflip_click() { throw new NotImplementedException("__main_buttpolflip_click"); }
 	private string __main_buttpolhor_click() { throw new NotImplementedException("__main_buttpolhor_click"); }
 	private string __main_buttpollabel_click() { throw new NotImplementedException("__main_buttpollabel_click"); }
-	private string __main_buttreadeqt_click() { throw new NotImplementedException("__main_buttreadeqt_click"); }
-	private string __main_buttreadgeo_click() { throw new NotImplementedException("__main_buttreadgeo_click"); }
-	private string __main_buttreadhor_click() { throw new NotImplementedException("__main_buttreadhor_click"); }
-	private string __main_buttreadsid_click() { throw new NotImplementedException("__main_buttreadsid_click"); }
-	private string __main_buttreadtime_click() { throw new NotImplementedException("__main_buttreadtime_click"); }
 	private string __main_buttsearchgpsport_click() { throw new NotImplementedException("__main_buttsearchgpsport_click"); }
 	private string __main_buttslew_click() { throw new NotImplementedException("__main_buttslew_click"); }
 	private string __main_buttspiral_click() { throw new NotImplementedException("__main_buttspiral_click"); }
@@ -48,21 +42,10 @@ public partial class b4p {
 	private string __main_frmobjects_close() { throw new NotImplementedException("__main_frmobjects_close"); }
 	private string __main_frmpolar_mousedown(string a, string b) { throw new NotImplementedException("__main_frmpolar_mousedown"); }
 	private string __main_galilean() { throw new NotImplementedException("__main_galilean"); }
-	private string __main_getneweqtcoordinates() { throw new NotImplementedException("__main_getneweqtcoordinates"); }
 	private string __main_gps2date(string a) { throw new NotImplementedException("__main_gps2date"); }
 	private string __main_gps2time(string a) { throw new NotImplementedException("__main_gps2time"); }
 	private string __main_gps_gpsdecoded() { throw new NotImplementedException("__main_gps_gpsdecoded"); }
 	private string __main_gpson() { throw new NotImplementedException("__main_gpson"); }
-	private string __main_hk_hardkeypressed() { throw new NotImplementedException("__main_hk_hardkeypressed"); }
-	private string __main_imgbuttdown_buttondown() { throw new NotImplementedException("__main_imgbuttdown_buttondown"); }
-	private string __main_imgbuttdown_buttonup() { throw new NotImplementedException("__main_imgbuttdown_buttonup"); }
-	private string __main_imgbuttleft_buttondown() { throw new NotImplementedException("__main_imgbuttleft_buttondown"); }
-	private string __main_imgbuttleft_buttonup() { throw new NotImplementedException("__main_imgbuttleft_buttonup"); }
-	private string __main_imgbuttright_buttondown() { throw new NotImplementedException("__main_imgbuttright_buttondown"); }
-	private string __main_imgbuttright_buttonup() { throw new NotImplementedException("__main_imgbuttright_buttonup"); }
-	private string __main_imgbuttstop_click() { throw new NotImplementedException("__main_imgbuttstop_click"); }
-	private string __main_imgbuttup_buttondown() { throw new NotImplementedException("__main_imgbuttup_buttondown"); }
-	private string __main_imgbuttup_buttonup() { throw new NotImplementedException("__main_imgbuttup_buttonup"); }
 	private string __main_imggmdata_click() { throw new NotImplementedException("__main_imggmdata_click"); }
 	private string __main_jupiterposition() { throw new NotImplementedException("__main_jupiterposition"); }
 	private string __main_keplerorbitcomet(string a, string b) { throw new NotImplementedException("__main_keplerorbitcomet"); }
@@ -77,7 +60,6 @@ public partial class b4p {
 	private string __main_magnitudes(string a) { throw new NotImplementedException("__main_magnitudes"); }
 	private string __main_marsposition() { throw new NotImplementedException("__main_marsposition"); }
 	private string __main_mercuryposition() { throw new NotImplementedException("__main_mercuryposition"); }
-	private string __main_mnubacklight_click() { throw new NotImplementedException("__main_mnubacklight_click"); }
 	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
 	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
 	private string __main_mnumoon_click() { throw new NotImplementedException("__main_mnumoon_click"); }
@@ -85,8 +67,6 @@ public partial class b4p {
 	private string __main_mnupolar_click() { throw new NotImplementedException("__main_mnupolar_click"); }
 	private string __main_mnupolchart_click() { throw new NotImplementedException("__main_mnupolchart_click"); }
 	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
-	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
-	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
 	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
 	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
 	private string __main_moonposition() { throw new NotImplementedException("__main_moonposition"); }
@@ -102,7 +82,6 @@ public partial class b4p {
 	private string __main_scangps() { throw new NotImplementedException("__main_scangps"); }
 	private string __main_showlocation() { throw new NotImplementedException("__main_showlocation"); }
 	private string __main_showpolarlabels() { throw new NotImplementedException("__main_showpolarlabels"); }
-	private string __main_slewtotarget(string a, string b, string c) { throw new NotImplementedException("__main_slewtotarget"); }
 	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
 	private string __main_sunposition() { throw new NotImplementedException("__main_sunposition"); }
 	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }

@@ -14,6 +14,7 @@ public partial class b4p {
 			__main_serial2=new Serial();
 			__main_dz=new Hardware();
 			__main_ni=new NotifyIconObject(this);
+			__main_hk=new HardKeys(this,__main_frmnexstar);
 			__main_fillnexstararrays();
 			__main_readinifile();
 			// The observation sites: twelve columns, as Save writes them to sites.csv.
@@ -64,8 +65,11 @@ public partial class b4p {
 			var__main_site=(string)ini["Site"] ?? "0";
 			var__main_scopeport=(string)ini["ScopePort"] ?? "1";
 			var__main_trackmode=(string)ini["TrackMode"] ?? "1";
+			var__main_backlight=(string)ini["Backlight"] ?? "false";
 			__main_cmbscopeport.SelectedIndex=int.Parse(var__main_scopeport,cul)-1;
 			__main_cmbtrackmode.SelectedIndex=int.Parse(var__main_trackmode,cul);
+			__main_mnubacklight.Checked=bool.Parse(var__main_backlight);
+			__main_dz.Backlight=__main_mnubacklight.Checked;
 			return "";
 		}
 		catch (Exception ex) {
@@ -76,7 +80,7 @@ public partial class b4p {
 
 	private string __main_saveinifile() {
 		try {
-			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n");
+			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"Backlight="+var__main_backlight+"\r\n");
 			return "";
 		}
 		catch (Exception ex) {
