@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using Dbasic.EnhancedControls;
 namespace Dbasic {
-// Job group D: moving and reading the scope from frmnexstar. Positions travel as 32-bit hex fractions
-// of a full turn.
+// Job group D: moving and reading the scope from frmnexstar, and the motion jobs of group F: GoTo,
+// Abort and Spiral from frmobjects. Positions travel as 32-bit hex fractions of a full turn.
 public partial class b4p {
 	internal HardKeys __main_hk;
 	// Setting: the backlight kept on, "true" or "false".
@@ -304,6 +304,92 @@ public partial class b4p {
 		}
 		catch (Exception ex) {
 			ShowError(ex,"__main_mnubacklight_click");
+			return "";
+		}
+	}
+
+	// GoTo the selected object of the table, refused below the horizon.
+	private string __main_buttslew_click() {
+		try {
+			double rad=double.Parse(var__main_rad,cul);
+			string ra=(double.Parse(__main_objcell("RA"),cul)*rad).ToString(cul);
+			string dec=(double.Parse(__main_objcell("Dec"),cul)*rad).ToString(cul);
+			if(__main_checkaltitude(ra,dec)=="false"){
+				((int)(System.Windows.Forms.MessageBox.Show(var__main_lastobject+" is below the horizon.", " Scope Control", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				return "";
+			}
+			__main_slewtotarget(ra,dec,"1");
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttslew_click");
+			return "";
+		}
+	}
+
+	private string __main_buttabort_click() {
+		try {
+			__main_buttabortslew_click();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttabort_click");
+			return "";
+		}
+	}
+
+	// The full-form stop button covers frmobjects while the spiral runs.
+	private string __main_buttspiral_click() {
+		try {
+			// The echo proves the scope answers; sendcommand says so when it is not connected.
+			if(__main_sendcommand("Kx","1")!="x"){
+				return "";
+			}
+			__main_buttspiralstop.Visible=true;
+			// The button keeps the mouse while its click runs; let the tap reach the stop button.
+			__main_buttspiral.Capture=false;
+			__main_spiral();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttspiral_click");
+			return "";
+		}
+	}
+
+	// A square spiral around the current position at numspiralrate: legs right, up, left, down, each
+	// pair a second longer than the one before, until the stop button is hidden.
+	private string __main_spiral() {
+		try {
+			string rate=__main_numspiralrate.Value.ToString(cul);
+			for(int n=0;;n++){
+				string motor=(n%2==0) ? "16" : "17", direction=(n%4<2) ? "36" : "37";
+				__main_fixedslew(motor,direction,rate);
+				DateTime end=DateTime.Now.AddSeconds(n/2+1);
+				while(DateTime.Now<end && __main_buttspiralstop.Visible){
+					__main_delayevents("50");
+				}
+				// Ends the leg, also when closing the form hid the stop button.
+				__main_fixedslew(motor,direction,"0");
+				if(!__main_buttspiralstop.Visible){
+					return "";
+				}
+			}
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_spiral");
+			return "";
+		}
+	}
+
+	private string __main_buttspiralstop_click() {
+		try {
+			__main_buttspiralstop.Visible=false;
+			__main_imgbuttstop_click();
+			return "";
+		}
+		catch (Exception ex) {
+			ShowError(ex,"__main_buttspiralstop_click");
 			return "";
 		}
 	}

@@ -3,7 +3,6 @@ namespace Dbasic {
 // Temporary: the registered subs whose issues are not done yet. Each only throws; each issue moves
 // its subs out of here, written for real, and the file goes when it is empty.
 public partial class b4p {
-	private string __main_buttabort_click() { throw new NotImplementedException("__main_buttabort_click"); }
 	private string __main_buttgmbin_click() { throw new NotImplementedException("__main_buttgmbin_click"); }
 	private string __main_buttgmcas_click() { throw new NotImplementedException("__main_buttgmcas_click"); }
 	private string __main_buttgmedge_click() { throw new NotImplementedException("__main_buttgmedge_click"); }
@@ -18,9 +17,6 @@ public partial class b4p {
 	private string __main_buttpolhor_click() { throw new NotImplementedException("__main_buttpolhor_click"); }
 	private string __main_buttpollabel_click() { throw new NotImplementedException("__main_buttpollabel_click"); }
 	private string __main_buttsearchgpsport_click() { throw new NotImplementedException("__main_buttsearchgpsport_click"); }
-	private string __main_buttslew_click() { throw new NotImplementedException("__main_buttslew_click"); }
-	private string __main_buttspiral_click() { throw new NotImplementedException("__main_buttspiral_click"); }
-	private string __main_buttspiralstop_click() { throw new NotImplementedException("__main_buttspiralstop_click"); }
 	private string __main_cmbgpsport_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsport_selectionchanged"); }
 	private string __main_cmbgpsrate_selectionchanged(string a, string b) { throw new NotImplementedException("__main_cmbgpsrate_selectionchanged"); }
 	private string __main_computeasteroids() { throw new NotImplementedException("__main_computeasteroids"); }
@@ -62,7 +58,6 @@ public partial class b4p {
 	private string __main_scangps() { throw new NotImplementedException("__main_scangps"); }
 	private string __main_showlocation() { throw new NotImplementedException("__main_showlocation"); }
 	private string __main_showpolarlabels() { throw new NotImplementedException("__main_showpolarlabels"); }
-	private string __main_spiral() { throw new NotImplementedException("__main_spiral"); }
 	private string __main_timer1_tick() { throw new NotImplementedException("__main_timer1_tick"); }
 	private string __main_timerreg_tick() { throw new NotImplementedException("__main_timerreg_tick"); }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -154,5 +155,61 @@ public class MotionTests {
 			Assert.False(p.__main_dz.Backlight);
 			Assert.Contains("Backlight=false", File.ReadAllText("PNSC.ini"));
 		}, new Dictionary<string, string> { { "PNSC.ini", "Backlight=true\r\n" } });
+	}
+
+	// The south pole's sky: Canopus (Dec -52.7) above the horizon, Arcturus (Dec +19.2) below.
+	static readonly Dictionary<string, string> Pole = new Dictionary<string, string> { { "sites.csv", "Pole,89,59,0,1,0,0,0,0,0,0,0\r\n" } };
+
+	// Opens GoTo Objects and selects the object of that name.
+	static void Select(b4p p, string name) {
+		App.Sub(p, "buttgoto_click");
+		System.Data.DataView view = p.__main_tblobj.dataTable.DefaultView;
+		for (int i = 0; i < view.Count; i++) if ((string)view[i]["Name"] == name) p.__main_tblobj.CurrentCell = new DataGridCell(i, 2);
+	}
+
+	static string Eqt(b4p p) { return App.Sub(p, "sendcommand", "e", "17"); }
+
+	[Fact]
+	public void GoToSlewsAboveTheHorizonOnlyAndAbortCancels() {
+		Connected((p, tap) => {
+			Select(p, "Canopus");
+			App.Sub(p, "buttslew_click");
+			Assert.Equal("44421507,DA86FC68", Eqt(p));
+			Select(p, "Arcturus");
+			tap.Take();
+			Assert.Equal(new[] { "Arcturus is below the horizon." }, App.Boxes(() => App.Sub(p, "buttslew_click")));
+			App.Sub(p, "buttabort_click");
+			Assert.Equal("M", tap.Take());
+		}, Pole);
+	}
+
+	[Fact]
+	public void SyncSendsTheSelectedObjectOnlyWhenAnsweredYes() {
+		Connected((p, tap) => {
+			Select(p, "Vega");
+			Assert.StartsWith("Sure to sync on Vega?", App.Boxes(() => App.Sub(p, "buttsync_click"), 1).Single());
+			Assert.Equal("", tap.Take());
+			App.Boxes(() => App.Sub(p, "buttsync_click"));
+			Assert.Equal("sC6912E32,1B946967", tap.Take());
+			Assert.Equal("C6912E32,1B946967", Eqt(p));
+		});
+	}
+
+	[Fact]
+	public void SpiralSlewsInGrowingLegsUntilStopped() {
+		Connected((p, tap) => {
+			App.Sub(p, "buttgoto_click");
+			p.__main_numspiralrate.Value = 8;
+			var stop = new System.Windows.Forms.Timer { Interval = 3500 };
+			stop.Tick += (s, e) => { stop.Stop(); App.Sub(p, "buttspiralstop_click"); };
+			stop.Start();
+			App.Sub(p, "buttspiral_click");
+			Assert.False(p.__main_buttspiralstop.Visible);
+			Assert.Equal("Kx" + P(16, 36, 8) + P(16, 36, 0) + P(17, 36, 8) + P(17, 36, 0) + P(16, 37, 8) + P(16, 36, 0) + P(17, 36, 0) + "M" + P(16, 37, 0), tap.Take());
+			// 2 degrees a second: right 1 s, up 1 s, then left for 1.5 s of its 2.
+			string end = Hor(p);
+			Assert.InRange(Deg(end, 0), -1.3, -0.7);
+			Assert.InRange(Deg(end, 1), 1.8, 2.2);
+		});
 	}
 }
