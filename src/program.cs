@@ -15,6 +15,7 @@ public partial class b4p {
 			__main_gps=new Gps(this);
 			__main_dz=new Hardware();
 			__main_ni=new NotifyIconObject(this);
+			__main_hk=new HardKeys(this,__main_frmnexstar);
 			__main_fillnexstararrays();
 			__main_readinifile();
 			// The observation sites: twelve columns, as Save writes them to sites.csv.
@@ -70,8 +71,11 @@ public partial class b4p {
 			var__main_gpsport=(string)ini["GpsPort"] ?? "1";
 			var__main_gpsrate=(string)ini["GpsRate"] ?? "4800";
 			var__main_optics=(string)ini["Optics"] ?? "0";
+			var__main_backlight=(string)ini["Backlight"] ?? "false";
 			__main_cmbscopeport.SelectedIndex=int.Parse(var__main_scopeport,cul)-1;
 			__main_cmbtrackmode.SelectedIndex=int.Parse(var__main_trackmode,cul);
+			__main_mnubacklight.Checked=bool.Parse(var__main_backlight);
+			__main_dz.Backlight=__main_mnubacklight.Checked;
 			return "";
 		}
 		catch (Exception ex) {
@@ -83,7 +87,7 @@ public partial class b4p {
 	private string __main_saveinifile() {
 		try {
 			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"GpsPort="+var__main_gpsport+"\r\n"+"GpsRate="+var__main_gpsrate+"\r\n"
-				+"Optics="+var__main_optics+"\r\n");
+				+"Optics="+var__main_optics+"\r\n"+"Backlight="+var__main_backlight+"\r\n");
 			return "";
 		}
 		catch (Exception ex) {
