@@ -81,13 +81,10 @@ public partial class b4p {
 	private string __main_mnubingrid_click() { throw new NotImplementedException("__main_mnubingrid_click"); }
 	private string __main_mnugalilean_click() { throw new NotImplementedException("__main_mnugalilean_click"); }
 	private string __main_mnumoon_click() { throw new NotImplementedException("__main_mnumoon_click"); }
-	private string __main_mnuonlineupdate_click() { throw new NotImplementedException("__main_mnuonlineupdate_click"); }
 	private string __main_mnupolar_click() { throw new NotImplementedException("__main_mnupolar_click"); }
 	private string __main_mnupolchart_click() { throw new NotImplementedException("__main_mnupolchart_click"); }
-	private string __main_mnuregister_click() { throw new NotImplementedException("__main_mnuregister_click"); }
 	private string __main_mnureturn_click() { throw new NotImplementedException("__main_mnureturn_click"); }
 	private string __main_mnuslewsouth_click() { throw new NotImplementedException("__main_mnuslewsouth_click"); }
-	private string __main_mnuupdate_click() { throw new NotImplementedException("__main_mnuupdate_click"); }
 	private string __main_mnuwhatsup_click() { throw new NotImplementedException("__main_mnuwhatsup_click"); }
 	private string __main_moonposition() { throw new NotImplementedException("__main_moonposition"); }
 	private string __main_neptuneposition() { throw new NotImplementedException("__main_neptuneposition"); }
@@ -96,8 +93,6 @@ public partial class b4p {
 	private string __main_planetphysdata() { throw new NotImplementedException("__main_planetphysdata"); }
 	private string __main_plotmoonorbits(string a, string b) { throw new NotImplementedException("__main_plotmoonorbits"); }
 	private string __main_polarplot(string a, string b, string c) { throw new NotImplementedException("__main_polarplot"); }
-	private string __main_registerpath() { throw new NotImplementedException("__main_registerpath"); }
-	private string __main_registration() { throw new NotImplementedException("__main_registration"); }
 	private string __main_saturnposition() { throw new NotImplementedException("__main_saturnposition"); }
 	private string __main_scangps() { throw new NotImplementedException("__main_scangps"); }
 	private string __main_showlocation() { throw new NotImplementedException("__main_showlocation"); }
@@ -107,7 +102,6 @@ public partial class b4p {
 	private string __main_sunposition() { throw new NotImplementedException("__main_sunposition"); }
 	private string __main_tblobj_selectionchanged(string a, string b) { throw new NotImplementedException("__main_tblobj_selectionchanged"); }
 	private string __main_timer1_tick() { throw new NotImplementedException("__main_timer1_tick"); }
-	private string __main_timerreg_tick() { throw new NotImplementedException("__main_timerreg_tick"); }
 	private string __main_updateobjects() { throw new NotImplementedException("__main_updateobjects"); }
 	private string __main_uranusposition() { throw new NotImplementedException("__main_uranusposition"); }
 	private string __main_venusposition() { throw new NotImplementedException("__main_venusposition"); }

@@ -41,6 +41,7 @@ public partial class b4p {
 				var__main_zt=(west ? -zone : zone).ToString(cul);
 				var__main_sv=(string)__main_tblloc.GetCell("Column12",row,true);
 			}
+			__main_registration();
 			__main_frmnexstar.Show();
 			__main_displayhc("PNSC ready"+((var__main_currow=="-1") ? "" : "\r\nSite: "+(string)__main_tblloc.GetCell("Column1",row,true)));
 			return "";
@@ -64,6 +65,7 @@ public partial class b4p {
 			var__main_site=(string)ini["Site"] ?? "0";
 			var__main_scopeport=(string)ini["ScopePort"] ?? "1";
 			var__main_trackmode=(string)ini["TrackMode"] ?? "1";
+			var__main_updateurl=(string)ini["UpdateURL"] ?? "";
 			__main_cmbscopeport.SelectedIndex=int.Parse(var__main_scopeport,cul)-1;
 			__main_cmbtrackmode.SelectedIndex=int.Parse(var__main_trackmode,cul);
 			return "";
@@ -76,7 +78,7 @@ public partial class b4p {
 
 	private string __main_saveinifile() {
 		try {
-			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n");
+			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"UpdateURL="+var__main_updateurl+"\r\n");
 			return "";
 		}
 		catch (Exception ex) {
