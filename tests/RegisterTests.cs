@@ -51,8 +51,8 @@ public class RegisterTests {
 			typist.Tick += (s, e) => {
 				Form box = Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Visible && f.Modal);
 				if (box == null || box.GetType().Name.Contains("MessageBox")) return;
-				Controls(box).OfType<TextBox>().First().Text = "WRONG-KEY";
-				Controls(box).OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
+				box.Controls.OfType<TextBox>().First().Text = "WRONG-KEY";
+				box.Controls.OfType<Button>().First(b => b.DialogResult == DialogResult.OK).PerformClick();
 			};
 			typist.Start();
 			Assert.Equal(new[] { "This key is not valid." }, App.Boxes(() => App.Click(p, "mnuregister")));
@@ -61,10 +61,6 @@ public class RegisterTests {
 			Assert.True(reg == null || reg.GetValue("Key") == null);
 			Assert.Equal("PNSC (unregistered)", p.__main_frmnexstar.Text);
 		});
-	}
-
-	static IEnumerable<Control> Controls(Control c) {
-		return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
 	}
 
 	[Fact]
