@@ -77,6 +77,18 @@ public class RegisterTests {
 	}
 
 	[Fact]
+	public void OnlineUpdateReplacesTheCometElementsAndRefillsTheTable() {
+		using (UpdateServer www = new UpdateServer()) {
+			App.Run(p => {
+				Assert.Empty(p.__main_tblobj.dataTable.Select("Name='1P/Halley'"));
+				Assert.Equal(new[] { "Comet elements updated." }, App.Boxes(() => App.Click(p, "mnuonlineupdate")));
+				Assert.Equal(File.ReadAllText(Path.Combine(UpdateServer.Www, "comets.csv")), File.ReadAllText("comets.csv"));
+				Assert.Equal("Comet", p.__main_tblobj.dataTable.Select("Name='1P/Halley'").Single()["Group"]);
+			}, UpdateServer.Ini(www.Port));
+		}
+	}
+
+	[Fact]
 	public void WithTheServerDownADownloadSaysSoAndKeepsTheLocalFile() {
 		var files = UpdateServer.Ini(HandControl.FreePort());
 		files["comets.csv"] = "local\r\n";
