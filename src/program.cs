@@ -45,6 +45,7 @@ public partial class b4p {
 			__main_loadconstellations();
 			__main_fillobjgroupcombo();
 			__main_loadconstcombo();
+			__main_registration();
 			__main_frmnexstar.Show();
 			__main_displayhc("PNSC ready"+((var__main_currow=="-1") ? "" : "\r\nSite: "+(string)__main_tblloc.GetCell("Column1",row,true)));
 			return "";
@@ -72,6 +73,7 @@ public partial class b4p {
 			var__main_gpsrate=(string)ini["GpsRate"] ?? "4800";
 			var__main_optics=(string)ini["Optics"] ?? "0";
 			var__main_backlight=(string)ini["Backlight"] ?? "false";
+			var__main_updateurl=(string)ini["UpdateURL"] ?? "";
 			__main_cmbscopeport.SelectedIndex=int.Parse(var__main_scopeport,cul)-1;
 			__main_cmbtrackmode.SelectedIndex=int.Parse(var__main_trackmode,cul);
 			__main_mnubacklight.Checked=bool.Parse(var__main_backlight);
@@ -87,7 +89,7 @@ public partial class b4p {
 	private string __main_saveinifile() {
 		try {
 			File.WriteAllText("PNSC.ini","Site="+var__main_site+"\r\n"+"ScopePort="+var__main_scopeport+"\r\n"+"TrackMode="+var__main_trackmode+"\r\n"+"GpsPort="+var__main_gpsport+"\r\n"+"GpsRate="+var__main_gpsrate+"\r\n"
-				+"Optics="+var__main_optics+"\r\n"+"Backlight="+var__main_backlight+"\r\n");
+				+"Optics="+var__main_optics+"\r\n"+"Backlight="+var__main_backlight+"\r\n"+"UpdateURL="+var__main_updateurl+"\r\n");
 			return "";
 		}
 		catch (Exception ex) {
