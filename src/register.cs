@@ -69,7 +69,7 @@ public partial class b4p {
 
 	private string __main_mnuupdate_click() {
 		try {
-			byte[] data=download("PNSC.cab");
+			byte[] data=__main_download("PNSC.cab");
 			if(data==null) return "";
 			MessageBox.Show("PNSC.cab saved in "+Directory.GetCurrentDirectory()+" ("+data.Length.ToString(cul)+" bytes).", " Download CAB", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 			return "";
@@ -83,7 +83,7 @@ public partial class b4p {
 	// The newer comet elements replace the local file; the table is filled again from it.
 	private string __main_mnuonlineupdate_click() {
 		try {
-			if(download("comets.csv")==null) return "";
+			if(__main_download("comets.csv")==null) return "";
 			__main_updateobjects();
 			MessageBox.Show("Comet elements updated.", " Online Update", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
 			return "";
@@ -96,7 +96,7 @@ public partial class b4p {
 
 	// Fetches a file from the update address into the working folder; a file is replaced only
 	// after it arrived whole. A failure is a message and null.
-	byte[] download(string file) {
+	byte[] __main_download(string file) {
 		try {
 			byte[] data=new WebClient().DownloadData(var__main_updateurl+file);
 			File.WriteAllBytes(file, data);
