@@ -311,6 +311,8 @@ public partial class b4p {
 	// GoTo the selected object of the table, refused below the horizon.
 	private string __main_buttslew_click() {
 		try {
+			// A filter that leaves no row.
+			if(__main_tblobj.CurrentCell.RowNumber>=__main_tblobj.dataTable.DefaultView.Count) return "";
 			double rad=double.Parse(var__main_rad,cul);
 			string ra=(double.Parse(__main_objcell("RA"),cul)*rad).ToString(cul);
 			string dec=(double.Parse(__main_objcell("Dec"),cul)*rad).ToString(cul);

@@ -30,12 +30,15 @@ public partial class b4p {
 
 	private string __main_updateobjects() {
 		try {
+			// Unbound while refilled, the grid starts afresh at the first row.
+			__main_tblobj.DataSource=null;
 			__main_tblobj.dataTable.Rows.Clear();
 			__main_tblobj.LoadCSV("objects.csv",',',false);
 			__main_juliandate();
 			__main_computeplanets();
 			__main_computecomets();
 			__main_computeasteroids();
+			__main_tblobj.DataSource=__main_tblobj.dataTable;
 			return "";
 		}
 		catch (Exception ex) {
@@ -332,6 +335,7 @@ public partial class b4p {
 	private string __main_frmobjects_close() {
 		try {
 			__main_txtobjinfo.Visible=false;
+			__main_buttspiralstop.Visible=false;
 			__main_frmnexstar.Show();
 			return "";
 		}

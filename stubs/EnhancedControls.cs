@@ -184,6 +184,9 @@ public class CEnhancedTable : DataGrid {
 		TableStyles.Add(new DataGridTableStyle { MappingName = name });
 		DataSource = dataTable;
 		RowHeadersVisible = false;
+		// A list to pick from: no new-row line, no cell to edit.
+		dataTable.DefaultView.AllowNew = false;
+		ReadOnly = true;
 	}
 
 	public Color propColor { set { TableStyles[0].BackColor = value; BackgroundColor = value; } }

@@ -166,6 +166,11 @@ public class MotionTests {
 			Assert.Equal(new[] { "Arcturus is below the horizon." }, App.Boxes(() => App.Sub(p, "buttslew_click")));
 			App.Sub(p, "buttabort_click");
 			Assert.Equal("M", tap.Take());
+			// No row left by the filters: nothing.
+			p.__main_cmbobjgroup.SelectedItem = "Sun";
+			p.__main_cmbobjconst.SelectedItem = "Cyg - Cygnus";
+			Assert.Empty(App.Boxes(() => App.Sub(p, "buttslew_click")));
+			Assert.Equal("", tap.Take());
 		}, Pole);
 	}
 

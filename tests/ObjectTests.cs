@@ -65,6 +65,11 @@ public class ObjectTests {
 		});
 	}
 
+	// Raises an event of the table as a tap does.
+	static void Raise(b4p p, string on, EventArgs e) {
+		typeof(Control).GetMethod(on, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p.__main_tblobj, new object[] { e });
+	}
+
 	[Fact]
 	public void ASelectionShowsAltAzOrBelowHorizon() {
 		App.Run(p => {
@@ -77,6 +82,17 @@ public class ObjectTests {
 			Assert.InRange((D(m.Groups[2].Value) + 180) % 360, 178.8, 181.2);
 			Select(p, "Acrux");
 			Assert.Equal("Acrux: below horizon", p.__main_labobj.Text);
+			// Refilled after a selection low in the table, it still selects.
+			Select(p, "Ceres");
+			App.Sub(p, "buttgoto_click");
+			Select(p, "Vega");
+			Assert.StartsWith("Vega: ", p.__main_labobj.Text);
+			// A tap into a table that a filter left empty adds no row.
+			p.__main_cmbobjgroup.SelectedItem = "Sun";
+			p.__main_cmbobjconst.SelectedItem = "Cyg - Cygnus";
+			Raise(p, "OnEnter", EventArgs.Empty);
+			Raise(p, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 40, 0));
+			Assert.Empty(Names(p));
 		});
 	}
 
