@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Windows.Forms;
 using Microsoft.Win32;
 namespace Dbasic {
 // Job group K: registration, Download CAB, Online Update.
@@ -20,13 +19,18 @@ public partial class b4p {
 		}
 	}
 
-	// Unregistered, the title says so and timerreg reminds once a minute.
+	// Unregistered, the title says so and timerreg reminds once a minute; so it stays unless the check
+	// takes the stored key, whatever is stored and whatever fails.
 	private string __main_registration() {
 		try {
+			__main_frmnexstar.Text="PNSC (unregistered)";
+			__main_timerreg.Enabled=true;
 			RegistryKey reg=Registry.CurrentUser.OpenSubKey(__main_registerpath());
-			bool valid=KeyCheck.Valid((reg==null) ? "" : (string)reg.GetValue("Key",""));
-			__main_frmnexstar.Text=valid ? "PNSC" : "PNSC (unregistered)";
-			__main_timerreg.Enabled=!valid;
+			// A value of another type is a key that the check refuses.
+			if(KeyCheck.Valid((reg==null) ? "" : Convert.ToString(reg.GetValue("Key",""),cul))){
+				__main_frmnexstar.Text="PNSC";
+				__main_timerreg.Enabled=false;
+			}
 			return "";
 		}
 		catch (Exception ex) {
@@ -37,7 +41,7 @@ public partial class b4p {
 
 	private string __main_timerreg_tick() {
 		try {
-			MessageBox.Show("This copy of PNSC is not registered. Enter your key under Program, Register.", " Registration", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1);
+			((int)(System.Windows.Forms.MessageBox.Show("This copy of PNSC is not registered. Enter your key under Program, Register.", " Registration", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 			return "";
 		}
 		catch (Exception ex) {
@@ -53,12 +57,12 @@ public partial class b4p {
 			// Cancel gives an empty key.
 			if(key=="") return "";
 			if(!KeyCheck.Valid(key)){
-				MessageBox.Show("This key is not valid.", " Register", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+				((int)(System.Windows.Forms.MessageBox.Show("This key is not valid.", " Register", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 				return "";
 			}
 			Registry.CurrentUser.CreateSubKey(__main_registerpath()).SetValue("Key", key);
 			__main_registration();
-			MessageBox.Show("Thank you for registering.", " Register", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+			((int)(System.Windows.Forms.MessageBox.Show("Thank you for registering.", " Register", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 			return "";
 		}
 		catch (Exception ex) {
@@ -69,9 +73,9 @@ public partial class b4p {
 
 	private string __main_mnuupdate_click() {
 		try {
-			byte[] data=__main_download("PNSC.cab");
+			byte[] data=__main_download("PNSC.cab"," Download CAB");
 			if(data==null) return "";
-			MessageBox.Show("PNSC.cab saved in "+Directory.GetCurrentDirectory()+" ("+data.Length.ToString(cul)+" bytes).", " Download CAB", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+			((int)(System.Windows.Forms.MessageBox.Show("PNSC.cab saved in "+Directory.GetCurrentDirectory()+" ("+data.Length.ToString(cul)+" bytes).", " Download CAB", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 			return "";
 		}
 		catch (Exception ex) {
@@ -83,9 +87,9 @@ public partial class b4p {
 	// The newer comet elements replace the local file; the table is filled again from it.
 	private string __main_mnuonlineupdate_click() {
 		try {
-			if(__main_download("comets.csv")==null) return "";
+			if(__main_download("comets.csv"," Online Update")==null) return "";
 			__main_updateobjects();
-			MessageBox.Show("Comet elements updated.", " Online Update", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+			((int)(System.Windows.Forms.MessageBox.Show("Comet elements updated.", " Online Update", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 			return "";
 		}
 		catch (Exception ex) {
@@ -95,15 +99,15 @@ public partial class b4p {
 	}
 
 	// Fetches a file from the update address into the working folder; a file is replaced only
-	// after it arrived whole. A failure is a message and null.
-	byte[] __main_download(string file) {
+	// after it arrived whole. A failure is a message under the job's title, and null.
+	private byte[] __main_download(string file, string title) {
 		try {
 			byte[] data=new WebClient().DownloadData(var__main_updateurl+file);
 			File.WriteAllBytes(file, data);
 			return data;
 		}
 		catch (WebException ex) {
-			MessageBox.Show("Download of "+file+" from "+var__main_updateurl+" failed:\r\n"+ex.Message, " Online Update", MessageBoxButtons.OK, MessageBoxIcon.Hand, MessageBoxDefaultButton.Button1);
+			((int)(System.Windows.Forms.MessageBox.Show("Download of "+file+" from "+var__main_updateurl+" failed:\r\n"+ex.Message, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 			return null;
 		}
 	}

@@ -33,14 +33,21 @@ class UpdateServer : IDisposable {
 public class RegisterTests {
 	[Fact]
 	public void StartsUnregisteredWithTheReminderRunning() {
-		App.Run(p => {
-			Assert.Equal("PNSC (unregistered)", p.__main_frmnexstar.Text);
-			Assert.True(p.__main_timerreg.Enabled);
-			Assert.Equal(60000, p.__main_timerreg.Interval);
-			var texts = App.Boxes(() => App.Sub(p, "timerreg_tick"));
-			Assert.Single(texts);
-			Assert.Contains("not registered", texts[0]);
-		});
+		// A stored value of another type is no key either.
+		RegistryKey reg = Registry.CurrentUser.CreateSubKey(@"Software\PNSC");
+		reg.SetValue("Key", 1, RegistryValueKind.DWord);
+		try {
+			App.Run(p => {
+				Assert.Equal("PNSC (unregistered)", p.__main_frmnexstar.Text);
+				Assert.True(p.__main_timerreg.Enabled);
+				Assert.Equal(60000, p.__main_timerreg.Interval);
+				var texts = App.Boxes(() => App.Sub(p, "timerreg_tick"));
+				Assert.Single(texts);
+				Assert.Contains("not registered", texts[0]);
+			});
+		} finally {
+			reg.DeleteValue("Key");
+		}
 	}
 
 	[Fact]
