@@ -1,13 +1,16 @@
 using System.Collections;
 using Dbasic.EnhancedControls;
 namespace Dbasic {
-// The fields of every control and object that initialize() builds, and the program's globals.
+// The fields of the controls and objects that initialize() builds, the library objects and the shared
+// globals; the globals and objects of one job group stand in the file of that group.
 public partial class b4p {
 	// The library objects, made in app_start.
 	internal Serial __main_serial1, __main_serial2;
 	internal Hardware __main_dz;
 	internal NotifyIconObject __main_ni;
-	// Globals, invariant-culture text; angles in radians unless the SPEC's units say degrees.
+	// Globals, invariant-culture text: rad is pi/180; gl, gb (the site's longitude east positive and
+	// latitude north positive) and sl (local sidereal time) in degrees; zt in hours; jd a Julian date
+	// (UT); alt, ra and dec in radians.
 	internal string var__main_rad="", var__main_gl="0", var__main_gb="0", var__main_zt="0", var__main_sv="0", var__main_jd="", var__main_sl="";
 	internal string var__main_alt="", var__main_ra="", var__main_dec="";
 	internal string var__main_m_scope="", var__main_m_ver="", var__main_lastobject="", var__main_currow="-1";

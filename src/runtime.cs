@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Windows.Forms;
 using Dbasic.EnhancedControls;
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("PNSC.Tests")]
-#pragma warning disable 169,414,649
 namespace Dbasic {
 // The runtime members that the generated code calls, and the start.
 public partial class b4p {

@@ -290,7 +290,8 @@ public partial class b4p {
 		g.FillPolygon(new SolidBrush(Color.FromArgb(255,255,210)),lit);
 		__main_frmmoon.Refresh();
 	}
-	// Runs the position sub of planet i (its number from the Sun) for jd and returns its visual magnitude.
+	// Computes the place of planet i (its number from the Sun) for jd, as its position sub does, and
+	// returns its visual magnitude.
 	private string __main_magnitudes(string i) {
 		try {
 			int p=int.Parse(i,cul)-1;

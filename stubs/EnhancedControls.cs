@@ -206,7 +206,6 @@ public class CEnhancedTable : DataGrid {
 
 	public void SaveCSV(string file, char separator, bool header) {
 		StringBuilder text = new StringBuilder();
-		if (header) AppendLine(text, separator, dataTable.Columns.Count, i => dataTable.Columns[i].ColumnName);
 		foreach (DataRowView row in dataTable.DefaultView) AppendLine(text, separator, dataTable.Columns.Count, i => Convert.ToString(row[i]));
 		File.WriteAllText(file, text.ToString());
 	}
@@ -222,10 +221,8 @@ public class CEnhancedTable : DataGrid {
 
 	// Appends the rows of a file written by SaveCSV to the table's columns.
 	public void LoadCSV(string file, char separator, bool header) {
-		bool first = true;
 		foreach (string line in File.ReadAllLines(file)) {
-			if (line.Length == 0 || (first && header)) { first = false; continue; }
-			first = false;
+			if (line.Length == 0) continue;
 			var fields = new System.Collections.Generic.List<object>();
 			StringBuilder f = new StringBuilder();
 			bool quoted = false;

@@ -85,11 +85,6 @@ class Scope:
             if args[0] == 2 and args[1] in (16, 17):  # fixed-rate slew of the azm (16) or alt (17) motor
                 sign = 1 if args[2] == 36 else -1
                 self.speed[args[1] - 16] = sign * RATES[min(args[3], 9)] / 360.0
-            if args[0] == 3 and args[1] in (16, 17):  # variable rate, 4 x arcseconds per second
-                sign = 1 if args[2] == 6 else -1
-                self.speed[args[1] - 16] = sign * (args[3] * 256 + args[4]) / 4 / 3600 / 360.0
-            return b""
-        if cmd == "M":
             return b""
         return b""
 

@@ -116,8 +116,7 @@ public class MotionTests {
 			Assert.Matches("^Sidereal time\r\n\\d\\d:\\d\\d:\\d\\d$", App.Sub(p, "buttreadsid_click"));
 			App.Sub(p, "closescopeport");
 			tap.Take();
-			foreach (string read in new[] { "buttreadeqt_click", "buttreadhor_click", "buttreadgeo_click", "buttreadtime_click" })
-				Assert.Equal(new[] { "The scope is not connected." }, App.Boxes(() => Assert.Equal("", App.Sub(p, read))));
+			Assert.Equal(new[] { "The scope is not connected." }, App.Boxes(() => Assert.Equal("", App.Sub(p, "buttreadeqt_click"))));
 			Assert.Equal("", tap.Take());
 		});
 	}

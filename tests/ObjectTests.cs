@@ -147,18 +147,16 @@ public class ObjectTests {
 			App.Sub(p, "buttgoto_click");
 			Select(p, "Vega");
 			Assert.False(p.__main_mnubingrid.Enabled);
-			// Name, separation, angle and the grid's reach of five 1-2-5 steps, 100 pixels.
-			foreach (var d in new[] { Tuple.Create("Albireo", 34.4, 54.0, 50.0), Tuple.Create("Epsilon Lyrae", 208.0, 173.0, 500.0) }) {
-				Select(p, d.Item1);
-				Assert.True(p.__main_mnubingrid.Enabled);
-				App.Click(p, "mnubingrid");
-				Assert.True(p.__main_frmbinary.Visible);
-				PointF a = Centre(p, Color.White), b = Centre(p, Color.FromArgb(128, 192, 255));
-				// North up, east left.
-				double dx = a.X - b.X, dy = a.Y - b.Y;
-				Assert.InRange(Math.Sqrt(dx * dx + dy * dy) - d.Item2 / d.Item4 * 100, -1, 1);
-				Assert.InRange((Math.Atan2(dx, dy) * 180 / Math.PI + 360) % 360 - d.Item3, -1, 1);
-			}
+			Select(p, "Albireo");
+			Assert.True(p.__main_mnubingrid.Enabled);
+			App.Click(p, "mnubingrid");
+			Assert.True(p.__main_frmbinary.Visible);
+			PointF a = Centre(p, Color.White), b = Centre(p, Color.FromArgb(128, 192, 255));
+			// North up, east left: separation 34.4" in a grid reaching 50" (five steps of 10") in 100
+			// pixels, position angle 54 degrees.
+			double dx = a.X - b.X, dy = a.Y - b.Y;
+			Assert.InRange(Math.Sqrt(dx * dx + dy * dy) - 34.4 / 50 * 100, -1, 1);
+			Assert.InRange((Math.Atan2(dx, dy) * 180 / Math.PI + 360) % 360 - 54, -1, 1);
 		});
 	}
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using Dbasic;
 using Xunit;
 
@@ -10,9 +8,6 @@ using Xunit;
 // date of Polaris and sigma Octantis that python3-ephem gives (apparent places differ by under an
 // arcminute, up to 2 minutes of hour angle so close to the pole).
 public class PolarTests {
-	static readonly Dictionary<string, string> Stars = new Dictionary<string, string> {
-		{ "polar.csv", File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "polar.csv")) } };
-
 	// Opens the chart at the site's latitude, then redraws it for a fixed time as a button does.
 	static void Open(b4p p, string lat, string jd, string lst) {
 		p.var__main_gb = lat;
@@ -47,7 +42,7 @@ public class PolarTests {
 			Assert.False(Star(p, 78, 139));
 			App.Sub(p, "frmpolar_mousedown", "47", "130");
 			Assert.Equal("sigma Oct  mag 5.45  HA 18:23", p.__main_imagebutton133.Text);
-		}, Stars);
+		});
 	}
 
 	[Fact]
@@ -72,6 +67,6 @@ public class PolarTests {
 			Assert.True(Star(p, 134, 136));
 			App.Click(p, "mnupolchart");
 			Assert.True(Star(p, 162, 139));
-		}, Stars);
+		});
 	}
 }
