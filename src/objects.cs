@@ -30,7 +30,7 @@ public partial class b4p {
 
 	private string __main_updateobjects() {
 		try {
-			// Unbound while refilled, the grid starts afresh at the first row.
+			// Unbound while refilled, the grid starts afresh at the first row, which the label then names.
 			__main_tblobj.DataSource=null;
 			__main_tblobj.dataTable.Rows.Clear();
 			__main_tblobj.LoadCSV("objects.csv",',',false);
@@ -39,6 +39,7 @@ public partial class b4p {
 			__main_computecomets();
 			__main_computeasteroids();
 			__main_tblobj.DataSource=__main_tblobj.dataTable;
+			__main_tblobj_selectionchanged("","");
 			return "";
 		}
 		catch (Exception ex) {
@@ -154,7 +155,11 @@ public partial class b4p {
 			string f="";
 			if(__main_cmbobjgroup.SelectedIndex>0) f="Group='"+__main_cmbobjgroup.SelectedItem+"'";
 			if(__main_cmbobjconst.SelectedIndex>0) f+=((f=="") ? "" : " AND ")+"Const='"+((string)__main_cmbobjconst.SelectedItem).Substring(0,3)+"'";
+			// Rebound, as in updateobjects: a view that was empty otherwise shows no row again.
+			__main_tblobj.DataSource=null;
 			__main_tblobj.dataTable.DefaultView.RowFilter=f;
+			__main_tblobj.DataSource=__main_tblobj.dataTable;
+			__main_tblobj_selectionchanged("","");
 			return "";
 		}
 		catch (Exception ex) {
@@ -188,6 +193,7 @@ public partial class b4p {
 	private string __main_buttobjsort_click() {
 		try {
 			__main_tblobj.dataTable.DefaultView.Sort="Name";
+			__main_tblobj_selectionchanged("","");
 			return "";
 		}
 		catch (Exception ex) {
@@ -289,6 +295,7 @@ public partial class b4p {
 			for(int i=rows.Count-1;i>=0;i--){
 				if(__main_checkaltitude((double.Parse((string)rows[i]["RA"],cul)*rad).ToString(cul), (double.Parse((string)rows[i]["Dec"],cul)*rad).ToString(cul))=="false") rows.RemoveAt(i);
 			}
+			__main_tblobj_selectionchanged("","");
 			__main_frmobjects.Show();
 			return "";
 		}
@@ -336,6 +343,9 @@ public partial class b4p {
 		try {
 			__main_txtobjinfo.Visible=false;
 			__main_buttspiralstop.Visible=false;
+			// The edit box of the tapped cell goes while the table is shown: hidden, the grid keeps it
+			// over the rows of the next refill.
+			__main_tblobj.EndEdit(__main_tblobj.TableStyles[0].GridColumnStyles[__main_tblobj.CurrentCell.ColumnNumber],__main_tblobj.CurrentCell.RowNumber,true);
 			__main_frmnexstar.Show();
 			return "";
 		}

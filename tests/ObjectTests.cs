@@ -62,6 +62,8 @@ public class ObjectTests {
 			List<string> names = Names(p);
 			Assert.Equal(names.OrderBy(n => n, StringComparer.Create(p.__main_tblobj.dataTable.Locale, true)), names);
 			Assert.Equal(all, names.Count);
+			// The label names the row that GoTo then uses.
+			Assert.StartsWith(names[p.__main_tblobj.CurrentCell.RowNumber] + ": ", p.__main_labobj.Text);
 		});
 	}
 
@@ -82,17 +84,29 @@ public class ObjectTests {
 			Assert.InRange((D(m.Groups[2].Value) + 180) % 360, 178.8, 181.2);
 			Select(p, "Acrux");
 			Assert.Equal("Acrux: below horizon", p.__main_labobj.Text);
-			// Refilled after a selection low in the table, it still selects.
+			// Reopened after a selection low in the table, the label names the grid's row; it still selects.
 			Select(p, "Ceres");
+			p.__main_frmobjects.Close();
 			App.Sub(p, "buttgoto_click");
+			Assert.StartsWith(Names(p)[p.__main_tblobj.CurrentCell.RowNumber] + ": ", p.__main_labobj.Text);
+			Assert.DoesNotContain("Ceres", p.__main_tblobj.Controls.OfType<TextBox>().Where(t => t.Visible).Select(t => t.Text));
 			Select(p, "Vega");
 			Assert.StartsWith("Vega: ", p.__main_labobj.Text);
-			// A tap into a table that a filter left empty adds no row.
-			p.__main_cmbobjgroup.SelectedItem = "Sun";
-			p.__main_cmbobjconst.SelectedItem = "Cyg - Cygnus";
-			Raise(p, "OnEnter", EventArgs.Empty);
-			Raise(p, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 40, 0));
+			// A tap into a table that a filter left empty adds no row; the next view selects its first
+			// row, and a tap into it works.
+			Action tap = () => {
+				Raise(p, "OnEnter", EventArgs.Empty);
+				Raise(p, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 50, 40, 0));
+			};
+			p.__main_cmbobjgroup.SelectedItem = "Planet";
+			p.__main_cmbobjconst.SelectedItem = "And - Andromeda";
+			tap();
 			Assert.Empty(Names(p));
+			p.__main_cmbobjgroup.SelectedItem = "Galaxy";
+			Assert.StartsWith("M31: ", p.__main_labobj.Text);
+			tap();
+			Assert.Equal(new[] { "M31", "M32", "M110" }, Names(p));
+			Assert.Equal("M31", p.var__main_lastobject);
 		});
 	}
 
@@ -128,6 +142,7 @@ public class ObjectTests {
 			App.Click(p, "mnuwhatsup");
 			Assert.True(p.__main_frmobjects.Visible);
 			List<string> up = Names(p);
+			Assert.StartsWith(up[p.__main_tblobj.CurrentCell.RowNumber] + ": ", p.__main_labobj.Text);
 			App.Sub(p, "buttgoto_click");
 			Assert.Equal(View(p).Cast<DataRowView>().Where(r => D(r["Dec"]) > 0).Select(r => (string)r["Name"]), up);
 			Assert.InRange(up.Count, 50, View(p).Count - 50);
