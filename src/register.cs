@@ -102,11 +102,11 @@ public partial class b4p {
 	// after it arrived whole. A failure is a message under the job's title, and null.
 	private byte[] __main_download(string file, string title) {
 		try {
-			byte[] data=new WebClient().DownloadData(var__main_updateurl+file);
+			byte[] data=new WebClient().DownloadData(new Uri(var__main_updateurl+file));
 			File.WriteAllBytes(file, data);
 			return data;
 		}
-		catch (WebException ex) {
+		catch (Exception ex) when (ex is WebException || ex is UriFormatException) {
 			((int)(System.Windows.Forms.MessageBox.Show("Download of "+file+" from "+var__main_updateurl+" failed:\r\n"+ex.Message, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
 			return null;
 		}

@@ -106,6 +106,9 @@ public class RegisterTests {
 			Assert.False(File.Exists("PNSC.cab"));
 			Assert.StartsWith("Download of comets.csv", App.Boxes(() => App.Click(p, "mnuonlineupdate")).Single());
 			Assert.Equal("local\r\n", File.ReadAllText("comets.csv"));
+			// Without an address (a PNSC.ini that lacks it) the local file is not taken for a download.
+			p.var__main_updateurl = "";
+			Assert.StartsWith("Download of comets.csv from  failed", App.Boxes(() => App.Click(p, "mnuonlineupdate")).Single());
 		}, files);
 	}
 }
