@@ -101,6 +101,8 @@ public partial class b4p {
 	private string __main_exitprogram() {
 		try {
 			__main_saveinifile();
+			// A running spiral ends, its motors stopped while the scope's port is still open.
+			if(__main_buttspiralstop.Visible) __main_buttspiralstop_click();
 			__main_serial1.PortOpen=false;
 			__main_closescopeport();
 			__main_ni.Remove();

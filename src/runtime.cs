@@ -29,7 +29,12 @@ public partial class b4p {
 
 	[STAThread]
 	public static void Main() {
-		Application.Run(Start().mainForm);
+		b4p program = Start();
+		// Under Mono a wait that runs on after Exit (a spiral's) takes the loop's end away, which a
+		// loop tied to the closed main form then awaits forever: this one ends when it is next idle
+		// once Exit has closed the main form.
+		Application.Idle += (s, e) => { if (program.mainForm.IsDisposed) Application.ExitThread(); };
+		Application.Run(new ApplicationContext());
 	}
 
 	// Builds the forms, runs app_start and returns the program, frmnexstar its main form.

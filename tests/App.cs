@@ -44,8 +44,10 @@ static class App {
 			}
 		});
 		thread.SetApartmentState(ApartmentState.STA);
+		thread.IsBackground = true;
 		thread.Start();
-		thread.Join();
+		// A program that does not end fails its test instead of holding up the run.
+		if (!thread.Join(60000)) throw new TimeoutException("The program did not end.");
 		if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
 	}
 

@@ -200,6 +200,13 @@ public class MotionTests {
 			string end = Hor(p);
 			Assert.InRange(Deg(end, 0), -1.6, -0.3);
 			Assert.InRange(Deg(end, 1), 1.8, 2.3);
+			// Exit during a spiral stops the motors while the scope's port is still open.
+			var exit = new System.Windows.Forms.Timer { Interval = 500 };
+			exit.Tick += (s, e) => { exit.Stop(); App.Sub(p, "exitprogram"); };
+			tap.Take();
+			exit.Start();
+			App.Boxes(() => App.Sub(p, "buttspiral_click"));
+			Assert.Equal("Kx" + P(16, 36, 8) + P(16, 36, 0) + P(17, 36, 0) + "M", tap.Take());
 		});
 	}
 }
