@@ -115,6 +115,10 @@ public partial class b4p {
 			while(reply.Length<=length && DateTime.Now<end){
 				reply+=__main_readscopeport(((int)(end-DateTime.Now).TotalMilliseconds).ToString(cul));
 			}
+			// A scope that is switched off or unplugged takes a command without a word; so it is said.
+			if(reply.Length<=length){
+				((int)(System.Windows.Forms.MessageBox.Show("The scope did not answer.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			}
 			return reply.EndsWith("#") ? reply.Substring(0,reply.Length-1) : reply;
 		}
 		catch (Exception ex) {

@@ -70,8 +70,13 @@ public class ScopeTests {
 		App.Run(p => {
 			Assert.Equal(new[] { "Port COM6 is in use or otherwise unavailable." }, App.Boxes(() => Connect(p, 6)));
 			Assert.False(p.__main_serial2.PortOpen);
-			Assert.StartsWith("No answer from the scope on COM7.", App.Boxes(() => Connect(p, 7))[0]);
+			Assert.Equal(new[] { "The scope did not answer.", "No answer from the scope on COM7. Check the cable and that the hand control is on." }, App.Boxes(() => Connect(p, 7)));
 			Assert.False(p.__main_serial2.PortOpen);
+			// A scope that has stopped answering: the track mode is not taken for set.
+			p.__main_serial2.Port = 7;
+			p.__main_serial2.PortOpen = true;
+			p.var__main_m_ver = "4.21";
+			Assert.Equal(new[] { "The scope did not answer." }, App.Boxes(() => p.__main_cmbtrackmode.SelectedIndex = 2));
 		});
 		silent.Stop();
 	}
