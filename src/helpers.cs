@@ -69,8 +69,9 @@ public partial class b4p {
 
 	private string __main_hours2hhmm(string h) {
 		try {
-			long m=(long)Math.Round(double.Parse(h,cul)*60d);
-			return (m/60).ToString("00",cul)+":"+(m%60).ToString("00",cul);
+			double hours=double.Parse(h,cul);
+			long m=(long)Math.Round(Math.Abs(hours)*60d);
+			return ((hours<0) ? "-" : "")+(m/60).ToString("00",cul)+":"+(m%60).ToString("00",cul);
 		}
 		catch (Exception ex) {
 			ShowError(ex,"__main_hours2hhmm");

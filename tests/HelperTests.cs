@@ -80,6 +80,7 @@ public class HelperTests {
 			Assert.Equal("00:00:00", App.Sub(p, "degreetime", "359.99999"));
 			Assert.Equal("12:00:00", App.Sub(p, "radian2time", S(Math.PI)));
 			Assert.Equal("02:00", App.Sub(p, "hours2hhmm", "1.9999"));
+			Assert.Equal("-01:30", App.Sub(p, "hours2hhmm", "-1.5"));
 			Assert.Equal("-06°43'12\"", App.Sub(p, "degreede", Rad(-(6 + 43 / 60.0 + 11.6 / 3600))));
 			Assert.Equal("+00°06'00\"", App.Sub(p, "degreede", Rad(0.1)));
 			p.var__main_zt = "1";
