@@ -72,7 +72,7 @@ public class ScopeTests {
 			Assert.False(p.__main_serial2.PortOpen);
 			Assert.Equal(new[] { "The scope did not answer.", "No answer from the scope on COM7. Check the cable and that the hand control is on." }, App.Boxes(() => Connect(p, 7)));
 			Assert.False(p.__main_serial2.PortOpen);
-			// A scope that has stopped answering: the track mode is not taken for set.
+			// A scope that has stopped answering: sending the track mode says that it went unanswered.
 			p.__main_serial2.Port = 7;
 			p.__main_serial2.PortOpen = true;
 			p.var__main_m_ver = "4.21";
