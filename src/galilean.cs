@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 namespace Dbasic {
-// Job group H: the Galilean moons (frmgalilean, from the frmobjects menu). Positions by the usual
+// The Galilean moons (frmgalilean, from the frmobjects menu). Positions by the usual
 // low-precision theory of the four moons; the drawing is centred on Jupiter at (120, 137).
 public partial class b4p {
 	// The form's own time (a Julian date, UT) that the keys step; the view "edge" or "orbit", the

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 namespace Dbasic {
-// Job group B: Operating Status and the helpers of time and coordinates. Angles are radians unless a
+// Operating Status and the helpers of time and coordinates. Angles are radians unless a
 // name says degrees; the site is gl (east positive) and gb (north positive) in degrees.
 public partial class b4p {
 

@@ -2,8 +2,8 @@ using System;
 using System.Windows.Forms;
 using Dbasic.EnhancedControls;
 namespace Dbasic {
-// Job group D: moving and reading the scope from frmnexstar, and the motion jobs of group F: GoTo,
-// Abort and Spiral from frmobjects. Positions travel as 32-bit hex fractions of a full turn.
+// Moving and reading the scope from frmnexstar, and GoTo, Abort and Spiral from frmobjects.
+// Positions travel as 32-bit hex fractions of a full turn.
 public partial class b4p {
 	internal HardKeys __main_hk;
 	// Setting: the backlight kept on, "true" or "false".

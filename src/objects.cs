@@ -4,7 +4,7 @@ using System.Data;
 using System.Drawing;
 using System.IO;
 namespace Dbasic {
-// Job groups F and J: GoTo Objects (frmobjects): the object table from the catalogue and the bodies
+// GoTo Objects (frmobjects): the object table from the catalogue and the bodies
 // computed for now, its filters, sort, selection and info, What's Up?; the binary grid (frmbinary).
 // tblobj holds RA and Dec in degrees (J2000 for the catalogue, of date for the computed rows), then
 // Name, Mag, Group, Const, and for a double star Sep (arcseconds), PA (degrees) and Mag2.

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 namespace Dbasic {
-// Job group I: the polar-alignment chart (frmpolar). The stars of polar.csv (J2000) are precessed to
+// The polar-alignment chart (frmpolar). The stars of polar.csv (J2000) are precessed to
 // the date of jd and placed by hour angle (sl less RA) and distance from the site's celestial pole.
 public partial class b4p {
 	// The chart as last drawn: field radius in degrees (close 1.5 or finder 4.5), mirrored, names

@@ -3,7 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Windows.Forms;
 namespace Dbasic {
-// Job group A: start, settings, About, Minimize, Exit.
+// Start, settings, About, Minimize, Exit.
 public partial class b4p {
 
 	private string __main_app_start() {

@@ -3,7 +3,7 @@ using System.IO;
 using System.Net;
 using Microsoft.Win32;
 namespace Dbasic {
-// Job group K: registration, Download CAB, Online Update.
+// Registration, Download CAB, Online Update.
 public partial class b4p {
 	// The update address (setting UpdateURL), ending in "/".
 	internal string var__main_updateurl="";

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
 namespace Dbasic {
-// Job group C: the scope's port, the hand-control display and the test panel.
+// The scope's port, the hand-control display and the test panel.
 public partial class b4p {
 
 	// The hand-control models by the number that "m" answers, and the test commands' descriptions

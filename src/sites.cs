@@ -4,7 +4,7 @@ using System.Security;
 using System.Windows.Forms;
 using Dbasic.EnhancedControls;
 namespace Dbasic {
-// Job group G: the observation sites (frmlocation, tblloc, sites.csv) and the GPS (serial1, gps).
+// The observation sites (frmlocation, tblloc, sites.csv) and the GPS (serial1, gps).
 // A site's row holds name, latitude deg, min, sec, N/S index, longitude deg, min, sec, E/W index,
 // zone, zone decimals, DST; row currow is shown in the form's fields, -1 a new site.
 public partial class b4p {

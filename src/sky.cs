@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 namespace Dbasic {
-// Job group E: the Sun, Moon, planets, comets and asteroids, and Moon Check. The position subs work for
+// The Sun, Moon, planets, comets and asteroids, and Moon Check. The position subs work for
 // the Julian date in jd and set ra, dec (geocentric, of date, radians), dist (from the Earth: AU, the
 // Moon km) and rsun (from the Sun, AU). Planets come from mean orbital elements solved with Kepler's
 // equation, the Moon from the main terms of its periodic series: one to three arcminutes for the

@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Job group H: the Galilean moons. Reference values from an independent ephemeris for
+// The Galilean moons. Reference values from an independent ephemeris for
 // 2025-01-01 00:00 UT (JD 2460676.5).
 public class GalileanTests {
 	const string Jd = "2460676.5";

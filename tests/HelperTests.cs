@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job group B: Operating Status and the helpers of time and coordinates.
+// Operating Status and the helpers of time and coordinates.
 public class HelperTests {
 	static double D(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
 	static string S(double d) { return d.ToString("R", CultureInfo.InvariantCulture); }

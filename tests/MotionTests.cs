@@ -34,7 +34,7 @@ class Tap : IDisposable {
 	public void Dispose() { listener.Stop(); }
 }
 
-// Job groups D and F: moving and reading the scope, GoTo, Abort, Sync and Spiral.
+// Moving and reading the scope, GoTo, Abort, Sync and Spiral.
 public class MotionTests {
 	// Runs body with the program connected on COM8 through a tap to a fresh stand-in.
 	static void Connected(Action<b4p, Tap> body, Dictionary<string, string> files = null) {

@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using Dbasic;
 using Xunit;
 
-// Job groups F and J: GoTo Objects and the binary grid. Fixed values from python3-ephem.
+// GoTo Objects and the binary grid. Fixed values from python3-ephem.
 public class ObjectTests {
 	static double D(object s) { return double.Parse((string)s, CultureInfo.InvariantCulture); }
 	static DataView View(b4p p) { return p.__main_tblobj.dataTable.DefaultView; }

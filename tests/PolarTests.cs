@@ -3,7 +3,7 @@ using System.Drawing;
 using Dbasic;
 using Xunit;
 
-// Job group I: the polar-alignment chart. Places and hour angles of 2026 March 20 21:00 UT (north,
+// The polar-alignment chart. Places and hour angles of 2026 March 20 21:00 UT (north,
 // 48.5 N) and 2026 July 1 20:00 UT (south, 33.9 S) from the sidereal time and the mean places of
 // date of Polaris and sigma Octantis that python3-ephem gives (apparent places differ by under an
 // arcminute, up to 2 minutes of hour angle so close to the pole).

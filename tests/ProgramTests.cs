@@ -3,7 +3,7 @@ using System.IO;
 using System.Windows.Forms;
 using Xunit;
 
-// Job group A: start, About, Minimize, Exit.
+// Start, About, Minimize, Exit.
 public class ProgramTests {
 	[Fact]
 	public void StartShowsTheMainFormWithTheSettingsAndTheSavedSite() {

@@ -29,7 +29,7 @@ class UpdateServer : IDisposable {
 	public void Dispose() { if (!process.HasExited) process.Kill(); process.WaitForExit(); }
 }
 
-// Job group K: registration, Download CAB, Online Update.
+// Registration, Download CAB, Online Update.
 public class RegisterTests {
 	[Fact]
 	public void StartsUnregisteredWithTheReminderRunning() {

@@ -37,7 +37,7 @@ class HandControl : IDisposable {
 	public void Dispose() { if (!process.HasExited) process.Kill(); process.WaitForExit(); }
 }
 
-// Job group C: connection, display, track mode, test panel, Repair, Scan COM Ports.
+// Connection, display, track mode, test panel, Repair, Scan COM Ports.
 public class ScopeTests {
 	static void Connect(Dbasic.b4p p, int com) {
 		p.__main_cmbscopeport.SelectedIndex = com - 1;

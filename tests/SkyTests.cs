@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using Dbasic;
 using Xunit;
 
-// Job group E: the Sun, Moon, planets, comets and asteroids, and Moon Check. The expected values are
+// The Sun, Moon, planets, comets and asteroids, and Moon Check. The expected values are
 // those of an independent ephemeris library for the same instants and elements.
 public class SkyTests {
 	static double D(string s) { return double.Parse(s, CultureInfo.InvariantCulture); }
