@@ -7,8 +7,8 @@ public partial class b4p {
 		try {
 			// While the test panel is visible, closing the form only hides the panel and cancels
 			// the close; a second close exits.
-			if((__main_pantest.Visible.ToString(cul).ToLower(cul))=="true"){
-				__main_pantest.Visible=bool.Parse(("false").ToLower(cul));
+			if(__main_pantest.Visible){
+				__main_pantest.Visible=false;
 				__main_frmnexstar.cancelClose=true;
 				return "";
 			}
@@ -22,39 +22,33 @@ public partial class b4p {
 	}
 	
 	private string __main_getstatus() {
-		string StatusMessage="";
-		string hfoo="";
+		string status="";
 		try {
-			hfoo="Scope: "+var__main_m_scope+""+"\r\n";
-			hfoo+="HC Version: "+var__main_m_ver+""+"\r\n";
-			string yrad=hfoo;
+			status="Scope: "+var__main_m_scope+"\r\n";
+			status+="HC Version: "+var__main_m_ver+"\r\n";
 			// gl and gb are multiplied by rad before formatting, so gps2degrees receives the
 			// scaled value. An empty string counts as 0.
-			hfoo=yrad+"Longitude: "+__main_gps2degrees((((var__main_gl=="") ? 0d : double.Parse(var__main_gl,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul))+""+"\r\n";
-			string mokb=hfoo;
-			hfoo=mokb+"Latitude: "+__main_gps2degrees((((var__main_gb=="") ? 0d : double.Parse(var__main_gb,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul))+""+"\r\n";
-			hfoo+="Time Zone: "+var__main_zt+", DST: "+var__main_sv+""+"\r\n";
+			status+="Longitude: "+__main_gps2degrees((((var__main_gl=="") ? 0d : double.Parse(var__main_gl,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul))+"\r\n";
+			status+="Latitude: "+__main_gps2degrees((((var__main_gb=="") ? 0d : double.Parse(var__main_gb,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul))+"\r\n";
+			status+="Time Zone: "+var__main_zt+", DST: "+var__main_sv+"\r\n";
 			// Refreshes jd before it is printed below.
 			__main_juliandate();
-			string obgx=hfoo;
-			StatusMessage=("F6").ToLower(cul);
-			// The format "f6" does not start with 'd', so jd prints with six decimals, e.g.
-			// 2451545 becomes "2451545.000000".
-			hfoo=obgx+"Julian date: "+((StatusMessage[0]!='d') ? (((var__main_jd=="") ? 0d : double.Parse(var__main_jd,cul))).ToString(StatusMessage,cul) : ((int)(((var__main_jd=="") ? 0d : double.Parse(var__main_jd,cul)))).ToString(StatusMessage,cul))+""+"\r\n";
-			hfoo+="Sidereal time: "+__main_degreetime(var__main_sl)+"";
+			// jd prints with six decimals, e.g. 2451545 becomes "2451545.000000".
+			status+="Julian date: "+((var__main_jd=="") ? 0d : double.Parse(var__main_jd,cul)).ToString("f6",cul)+"\r\n";
+			status+="Sidereal time: "+__main_degreetime(var__main_sl);
 			// Power lines appear only when cPPC is "true". An AC line status of 1 means mains
 			// power; any other value is reported as battery.
 			if((cPPC)=="true"){
-				if((((__main_dz.GetACLineStatus()).ToString(cul))=="1")){
-					hfoo+="\r\n\r\n"+"Running on AC"+"\r\n";
+				if(__main_dz.GetACLineStatus()==1){
+					status+="\r\n\r\n"+"Running on AC"+"\r\n";
 				}
 				else {
-					hfoo+="\r\n\r\n"+"Running on Battery"+"\r\n";
+					status+="\r\n\r\n"+"Running on Battery"+"\r\n";
 				}
-				hfoo+="Battery Status "+((__main_dz.GetBatteryLifePercent()).ToString(cul))+"%";
+				status+="Battery Status "+__main_dz.GetBatteryLifePercent().ToString(cul)+"%";
 			}
 			
-			return hfoo;
+			return status;
 		}
 		catch (Exception ex) {
 			ShowError(ex,"__main_getstatus");
@@ -63,25 +57,23 @@ public partial class b4p {
 	}
 	
 	private string __main_buttsync_click() {
-		string rra="";
-		string Dec="";
-		string RA="";
+		string ra="";
+		string dec="";
 		try {
 			// Sync needs hand control version 4.1 or later; otherwise nothing is sent.
 			if((__main_versioncheck("4.1"))=="false"){
 				return "";
 			}
-			Dec=((int)(System.Windows.Forms.MessageBox.Show("Sure to sync on "+var__main_lastobject+"? Sync can negatively affect GoTo accuracy as you move further away from the sync'd object. Sync can be deactivated only on the hand control.", " Scope Control", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
-			// DialogResult.No has the value 7, so answering No abandons the sync; Yes continues.
-			if(LCompareEqual(Dec, "7")){
+			// Answering No abandons the sync; Yes continues.
+			if(System.Windows.Forms.MessageBox.Show("Sure to sync on "+var__main_lastobject+"? Sync can negatively affect GoTo accuracy as you move further away from the sync'd object. Sync can be deactivated only on the hand control.", " Scope Control", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question, System.Windows.Forms.MessageBoxDefaultButton.Button1)==System.Windows.Forms.DialogResult.No){
 				return "";
 			}
 			// Reads the selected row of the object table; CurrentCell must point at a valid row.
-			rra=(string)__main_tblobj.GetCell(__main_tblobj.TableStyles[0].GridColumnStyles[0].MappingName, (int)((__main_tblobj.CurrentCell.RowNumber)), true);
-			RA=(string)__main_tblobj.GetCell(__main_tblobj.TableStyles[0].GridColumnStyles[1].MappingName, (int)((__main_tblobj.CurrentCell.RowNumber)), true);
+			ra=(string)__main_tblobj.GetCell(__main_tblobj.TableStyles[0].GridColumnStyles[0].MappingName, __main_tblobj.CurrentCell.RowNumber, true);
+			dec=(string)__main_tblobj.GetCell(__main_tblobj.TableStyles[0].GridColumnStyles[1].MappingName, __main_tblobj.CurrentCell.RowNumber, true);
 			// Column 0 and column 1 values are in degrees and are scaled by rad before being
 			// passed with mode "3". Empty cells become 0.
-			__main_slewtotarget((((rra=="") ? 0d : double.Parse(rra,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul), (((RA=="") ? 0d : double.Parse(RA,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul), "3");
+			__main_slewtotarget((((ra=="") ? 0d : double.Parse(ra,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul), (((dec=="") ? 0d : double.Parse(dec,cul))*((var__main_rad=="") ? 0d : double.Parse(var__main_rad,cul))).ToString(cul), "3");
 			return "";
 		}
 		catch (Exception ex) {
@@ -91,44 +83,44 @@ public partial class b4p {
 	}
 	
 	private string __main_buttopengps_click() {
-		int hfnew=0;
+		int retry=0;
 		try {
 			// Second pass after the catch below re-entered with err set to 1: clear the flag and
 			// fall through to the "port unavailable" message instead of toggling again.
-			if(err__main_buttopengps_click>0 && err__main_buttopengps_click==1) {
+			if(err__main_buttopengps_click==1) {
 				err__main_buttopengps_click=0;
 			} else {
-				hfnew=1;
+				retry=1;
 				// Toggles the port: open if closed, closed if open. A failure here lands in the
 				// catch, which reports it through the recursive call.
-				__main_serial1.PortOpen=bool.Parse((!(((__main_serial1.PortOpen.ToString(cul))).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
-				if((((__main_serial1.PortOpen.ToString(cul))).ToLower(cul)=="false")){
+				__main_serial1.PortOpen=!__main_serial1.PortOpen;
+				if(!__main_serial1.PortOpen){
 					// With the port closed the polling timer stops and the satellite indicator is
 					// reset and hidden.
-					__main_timer1.Enabled=bool.Parse(("false").ToLower(cul));
+					__main_timer1.Enabled=false;
 					__main_locbuttsat.MyBitmap= Other.GetBitmapFromString("ant-off.gif");
-					__main_locbuttsat.Visible=bool.Parse(("false").ToLower(cul));
+					__main_locbuttsat.Visible=false;
 				}
 				else {
-					__main_locbuttsat.Visible=bool.Parse(("true").ToLower(cul));
-					__main_timer1.Enabled=bool.Parse(("true").ToLower(cul));
+					__main_locbuttsat.Visible=true;
+					__main_timer1.Enabled=true;
 				}
 				// Port, rate and search controls stay locked while the port is open, so settings
 				// cannot change under an active connection.
-				__main_cmbgpsrate.Enabled=bool.Parse((!(((__main_serial1.PortOpen.ToString(cul))).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
-				__main_cmbgpsport.Enabled=bool.Parse((!(((__main_serial1.PortOpen.ToString(cul))).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
-				__main_buttsearchgpsport.Enabled=bool.Parse((!(((__main_serial1.PortOpen.ToString(cul))).ToLower(cul).ToLower(cul)=="true")).ToString(cul).ToLower(cul).ToLower(cul));
+				__main_cmbgpsrate.Enabled=!__main_serial1.PortOpen;
+				__main_cmbgpsport.Enabled=!__main_serial1.PortOpen;
+				__main_buttsearchgpsport.Enabled=!__main_serial1.PortOpen;
 				return "";
 			}
-			((int)(System.Windows.Forms.MessageBox.Show("Port is in use or otherwise unavailable.", " GPS Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			System.Windows.Forms.MessageBox.Show("Port is in use or otherwise unavailable.", " GPS Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return "";
 		}
 		catch (Exception ex) {
-			// Only a failure during the toggle (hfnew set) retries; the retry takes the error
+			// Only a failure during the toggle (retry set) retries; the retry takes the error
 			// branch above, so recursion is at most one level deep.
-			if (hfnew>0) {
+			if (retry>0) {
 				lastError=ex;
-				err__main_buttopengps_click=hfnew;
+				err__main_buttopengps_click=retry;
 				localVars=new string[]{};
 				return __main_buttopengps_click();
 			}
@@ -152,12 +144,12 @@ public partial class b4p {
 		try {
 			// A site must have a name; nothing is stored without one.
 			if((__main_loctxtname.Text)=="") {
-				((int)(System.Windows.Forms.MessageBox.Show("Enter a name for the site.", " Observation Sites", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				System.Windows.Forms.MessageBox.Show("Enter a name for the site.", " Observation Sites", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				return "";
 			}
 			// A currow of -1 means a new site: append a row and point currow at the last row of
 			// the view. Otherwise overwrite the twelve columns of that row.
-			if(LCompareEqual(var__main_currow, (-1d).ToString(cul))) {
+			if(LCompareEqual(var__main_currow, "-1")) {
 				__main_tblloc.AddRow(new object[]{__main_loctxtname.Text,__main_locnumlatdeg.Value.ToString(cul),__main_locnumlatmin.Value.ToString(cul),__main_locnumlatsec.Value.ToString(cul),__main_loccmbhemlat.SelectedIndex.ToString(cul),__main_locnumlondeg.Value.ToString(cul),__main_locnumlonmin.Value.ToString(cul),__main_locnumlonsec.Value.ToString(cul),__main_loccmbhemlon.SelectedIndex.ToString(cul),__main_locnumzt.Value.ToString(cul),__main_locnumztdec.Value.ToString(cul),__main_locnumsv.Value.ToString(cul)});
 				// Uses the DefaultView count, so the index follows the view's row order.
 				var__main_currow=((__main_tblloc.dataTable.DefaultView.Count)-1d).ToString(cul);
@@ -179,8 +171,8 @@ public partial class b4p {
 			}
 			// Writes the whole table to sites.csv, comma separated, after every save, whether the
 			// row was added or edited.
-			__main_tblloc.SaveCSV("sites.csv",","[0], bool.Parse(("false").ToLower(cul)));
-			((int)(System.Windows.Forms.MessageBox.Show("All observation sites saved.", " Observation Sites", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			__main_tblloc.SaveCSV("sites.csv",',',false);
+			System.Windows.Forms.MessageBox.Show("All observation sites saved.", " Observation Sites", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return "";
 		}
 		catch (Exception ex) {
