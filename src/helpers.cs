@@ -7,7 +7,7 @@ public partial class b4p {
 
 	private string __main_mnusystest_click() {
 		try {
-			((int)(System.Windows.Forms.MessageBox.Show(__main_getstatus(), " Operating Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			System.Windows.Forms.MessageBox.Show(__main_getstatus(), " Operating Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return "";
 		}
 		catch (Exception ex) {

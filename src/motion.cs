@@ -317,7 +317,7 @@ public partial class b4p {
 			string ra=(double.Parse(__main_objcell("RA"),cul)*rad).ToString(cul);
 			string dec=(double.Parse(__main_objcell("Dec"),cul)*rad).ToString(cul);
 			if(__main_checkaltitude(ra,dec)=="false"){
-				((int)(System.Windows.Forms.MessageBox.Show(var__main_lastobject+" is below the horizon.", " Scope Control", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				System.Windows.Forms.MessageBox.Show(var__main_lastobject+" is below the horizon.", " Scope Control", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				return "";
 			}
 			__main_slewtotarget(ra,dec,"1");

@@ -75,7 +75,7 @@ public partial class b4p {
 		try {
 			byte[] data=__main_download("PNSC.cab"," Download CAB");
 			if(data==null) return "";
-			((int)(System.Windows.Forms.MessageBox.Show("PNSC.cab saved in "+Directory.GetCurrentDirectory()+" ("+data.Length.ToString(cul)+" bytes).", " Download CAB", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			System.Windows.Forms.MessageBox.Show("PNSC.cab saved in "+Directory.GetCurrentDirectory()+" ("+data.Length.ToString(cul)+" bytes).", " Download CAB", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return "";
 		}
 		catch (Exception ex) {
@@ -89,7 +89,7 @@ public partial class b4p {
 		try {
 			if(__main_download("comets.csv"," Online Update")==null) return "";
 			__main_updateobjects();
-			((int)(System.Windows.Forms.MessageBox.Show("Comet elements updated.", " Online Update", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			System.Windows.Forms.MessageBox.Show("Comet elements updated.", " Online Update", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return "";
 		}
 		catch (Exception ex) {
@@ -107,7 +107,7 @@ public partial class b4p {
 			return data;
 		}
 		catch (Exception ex) when (ex is WebException || ex is UriFormatException) {
-			((int)(System.Windows.Forms.MessageBox.Show("Download of "+file+" from "+var__main_updateurl+" failed:\r\n"+ex.Message, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			System.Windows.Forms.MessageBox.Show("Download of "+file+" from "+var__main_updateurl+" failed:\r\n"+ex.Message, title, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return null;
 		}
 	}

@@ -65,7 +65,7 @@ public partial class b4p {
 				__main_serial2.PortOpen=true;
 			}
 			catch (Exception) {
-				((int)(System.Windows.Forms.MessageBox.Show("Port COM"+var__main_scopeport+" is in use or otherwise unavailable.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				System.Windows.Forms.MessageBox.Show("Port COM"+var__main_scopeport+" is in use or otherwise unavailable.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				return "";
 			}
 			__main_scopeconnected();
@@ -82,7 +82,7 @@ public partial class b4p {
 		try {
 			if(__main_sendcommand("Kx","1")!="x"){
 				__main_closescopeport();
-				((int)(System.Windows.Forms.MessageBox.Show("No answer from the scope on COM"+var__main_scopeport+". Check the cable and that the hand control is on.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				System.Windows.Forms.MessageBox.Show("No answer from the scope on COM"+var__main_scopeport+". Check the cable and that the hand control is on.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				return "false";
 			}
 			string v=__main_sendcommand("V","2")+"\0\0";
@@ -103,7 +103,7 @@ public partial class b4p {
 	private string __main_sendcommand(string cmd, string replylength) {
 		try {
 			if(!__main_serial2.PortOpen){
-				((int)(System.Windows.Forms.MessageBox.Show("The scope is not connected.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				System.Windows.Forms.MessageBox.Show("The scope is not connected.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				return "";
 			}
 			// Drops what came before the command.
@@ -117,7 +117,7 @@ public partial class b4p {
 			}
 			// A scope that is switched off or unplugged takes a command without a word; so it is said.
 			if(reply.Length<=length){
-				((int)(System.Windows.Forms.MessageBox.Show("The scope did not answer.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				System.Windows.Forms.MessageBox.Show("The scope did not answer.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			}
 			return reply.EndsWith("#") ? reply.Substring(0,reply.Length-1) : reply;
 		}
@@ -185,7 +185,7 @@ public partial class b4p {
 	private string __main_versioncheck(string v) {
 		try {
 			if(((var__main_m_ver=="") ? 0d : double.Parse(var__main_m_ver,cul))<double.Parse(v,cul)){
-				((int)(System.Windows.Forms.MessageBox.Show("This needs hand control version "+v+" or later.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+				System.Windows.Forms.MessageBox.Show("This needs hand control version "+v+" or later.", " Scope Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 				return "false";
 			}
 			return "true";

@@ -203,7 +203,7 @@ public partial class b4p {
 		try {
 			string file=Path.GetFullPath(name+".kml");
 			File.WriteAllText(file,"<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n<kml xmlns=\"http://www.opengis.net/kml/2.2\">\r\n<Placemark><name>"+SecurityElement.Escape(name)+"</name><Point><coordinates>"+lon+","+lat+",0</coordinates></Point></Placemark>\r\n</kml>\r\n");
-			((int)(System.Windows.Forms.MessageBox.Show("Saved as "+file, " Observation Sites", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			System.Windows.Forms.MessageBox.Show("Saved as "+file, " Observation Sites", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Asterisk, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return "";
 		}
 		catch (Exception ex) {
@@ -346,7 +346,7 @@ public partial class b4p {
 					return i.ToString(cul);
 				}
 			}
-			((int)(System.Windows.Forms.MessageBox.Show("No GPS receiver found on ports 1 to 20.", " GPS Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1))).ToString(cul);
+			System.Windows.Forms.MessageBox.Show("No GPS receiver found on ports 1 to 20.", " GPS Status", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation, System.Windows.Forms.MessageBoxDefaultButton.Button1);
 			return "";
 		}
 		catch (Exception ex) {
