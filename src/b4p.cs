@@ -1,5 +1,4 @@
 using System;
-#pragma warning disable 108,125,162
 namespace Dbasic {
 public partial class b4p {
 						
